@@ -1,0 +1,55 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// 以角色开始
+/// </summary>
+public class PersonView : MenuContentView
+{
+    /// <summary>
+    /// 人物角色集合
+    /// </summary>
+    public List<Person> personList;
+
+    private int curModelIdx = -1; //当前显示的模型索引
+
+
+
+    static public PersonView Instance
+    {
+        get;
+        protected set;
+    }
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+
+    /// <summary>
+    /// 当列表中的按钮被点击
+    /// </summary>
+    /// <param name="item"></param>
+    public void OnBtnClickInItem(PersonItem item)
+    {
+        // Cancel hides every model and clears both the stored index and the active person model.
+        if (item.isCancel)//没选择任何 就不用管了
+        {
+            ModelManager.Instance.HideAll();
+            curModelIdx = -1;
+            ModelManager.Instance.CurActivePersonModel = null;
+            return;
+        }
+
+        //用来记录上一个显示的
+        if (curModelIdx != -1)
+        {
+            personList[curModelIdx].Hide();
+        }
+        curModelIdx = item.idx;
+
+        ModelManager.Instance.HideAll();//隐藏模型
+        ModelManager.Instance.ShowPerson(personList[item.idx]);
+    }
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class TouchMove : MonoBehaviour {
+    
+    public Transform player;
+
+    public float moveSpeed;
+
+    //绑定UIEventListener的OnTap代理（1、FingerEvent的代理有OnEvent，2、MultiFingerGesture的代理OnGesture）
+    void OnTap(TapGesture gesture)
+    {
+        
+    }
+
+
+    /// <summary>
+    /// Moves while a finger is held still: Started and Updated move, Ended does not.
+    /// </summary>
+    void OnFingerStationary(FingerMotionEvent e)
+    {
+        //按住的时候保持移动
+        bool flag = false;
+        if (e.Phase == FingerMotionPhase.Started)
+        {
+            flag = true;                   //开始按下
+        }
+        else if (e.Phase == FingerMotionPhase.Updated)
+        {
+            flag = true;                   //一直按住
+        }
+        else if (e.Phase == FingerMotionPhase.Ended)
+        {
+            flag = false;                  //停止按住
+        }
+        if (flag)
+        {
+            // Uses this object's forward, and Translate applies it in the player's local space.
+            player.Translate(transform.forward * Time.deltaTime * moveSpeed);
+        }
+    }
+}
