@@ -27,7 +27,7 @@ public class BoxTrigger : MonoBehaviour {
         if (other.CompareTag("Player"))
         {
             // 播放宝箱震动的声音
-            XAudioController.instance.PlaySingleAtPoint(boxSound, transform.position);
+            Y_Aoudio.instance.PlaySingleAtPoint(boxSound, transform.position);
 
             //让这个墙消失
             foreach (GameObject wall in walls)

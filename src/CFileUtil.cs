@@ -247,7 +247,10 @@ public class CFileUtil
 
     public static string GetMd5(byte[] md5_object)
     {
-        return string.Empty;
+        using (MD5 md5 = MD5.Create())
+        {
+            return BitConverter.ToString(md5.ComputeHash(md5_object)).Replace("-", "").ToLower();
+        }
     }
 
     public static void ZipFileDirectory(string strDirectory, string zipedFile)
@@ -266,7 +269,7 @@ public class CFileUtil
     /// -------------------------------------压缩文件夹的内部方法   
     private static void ZipSetp(string strDirectory, ZipOutputStream s)
     {
-        ICSharpCode.SharpZipLib.Checksums.Crc32 crc = new ICSharpCode.SharpZipLib.Checksums.Crc32();
+        ICSharpCode.SharpZipLib.Checksum.Crc32 crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
 
         string[] filenames = Directory.GetFiles(strDirectory);
 

@@ -198,7 +198,7 @@ public class EVLENORAnimatorController : MonoBehaviour
         simpleTouch.enabled = true;
 
         // Cuts off any effect sound still playing from the earlier sequence.
-        XAudioController.instance.efxSource.Stop();
+        Y_Aoudio.instance.efxSource.Stop();
         HideTip();
     }
     /// <summary>
@@ -275,7 +275,7 @@ public class EVLENORAnimatorController : MonoBehaviour
     /// </summary>
     public void BreakFace()
     {
-        XAudioController.instance.PlaySingle(breakClip);
+        Y_Aoudio.instance.PlaySingle(breakClip);
         changeMats[1] = face_c;
         transform.FindChild("polySurface2").GetComponent<SkinnedMeshRenderer>().materials = changeMats;
     }
@@ -284,7 +284,7 @@ public class EVLENORAnimatorController : MonoBehaviour
     /// </summary>
     public void KickBall()
     {
-        XAudioController.instance.PlaySingle(kickClip);
+        Y_Aoudio.instance.PlaySingle(kickClip);
     }
     /// <summary>
     /// 持球状态改变为普通状态
@@ -306,7 +306,7 @@ public class EVLENORAnimatorController : MonoBehaviour
         // After any kick the mascot turns tired, the snack appears and tip3 shows.
         if (kickCount >= 1)
         {
-            XAudioController.instance.PlaySingle(breathClip);
+            Y_Aoudio.instance.PlaySingle(breathClip);
             anim.SetBool("tired", true);
             yajia.SetActive(true);
             ShowTip3();
@@ -335,7 +335,7 @@ public class EVLENORAnimatorController : MonoBehaviour
             transform.FindChild("polySurface2").GetComponent<SkinnedMeshRenderer>().materials = changeMats;
         }
         HideTip();
-        XAudioController.instance.PlaySingle(drinkClip);
+        Y_Aoudio.instance.PlaySingle(drinkClip);
     }
 
     /// <summary>
@@ -389,19 +389,19 @@ public class EVLENORAnimatorController : MonoBehaviour
 
     public void ShootStart()
     {
-        XAudioController.instance.PlaySingle(shootStartClip);
+        Y_Aoudio.instance.PlaySingle(shootStartClip);
     }
 
     public void ShootFly()
     {
-        XAudioController.instance.PlaySingle(shootFlyClip);
+        Y_Aoudio.instance.PlaySingle(shootFlyClip);
     }
     /// <summary>
     /// 射击玻璃函数块
     /// </summary>
     public void ShootEnd()
     {
-        XAudioController.instance.PlaySingle(glassBreakClip);
+        Y_Aoudio.instance.PlaySingle(glassBreakClip);
         FX_Ball.SetActive(false);
         // After the glass breaks, both balls stay hidden until Refresh shows the hand ball again.
         handBall.gameObject.SetActive(false);

@@ -47,9 +47,9 @@ public class EVLENORRefresh : AbstractScan, IRefresh, ISound
 
     public void SoundSwitch()
     {
-        if(XAudioController.instance!=null)
+        if(Y_Aoudio.instance!=null)
         {
-            XAudioController.instance.ToggleAudio();
+            Y_Aoudio.instance.SoundSwitch();
         }
     }
 }

@@ -9,7 +9,7 @@ public class GameOver : MonoBehaviour {
         if (other.tag == "Player")
         {            
             // 胜利的音乐
-            XAudioController.instance.PlaySingle(winSound);
+            Y_Aoudio.instance.PlaySingle(winSound);
 
             // 显示胜利 UI
             migong_UIController.instance.winUI.SetActive(true);

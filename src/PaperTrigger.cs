@@ -28,7 +28,7 @@ public class PaperTrigger : MonoBehaviour {
             }
 
             // 播放捡东西的声音
-            XAudioController.instance.PlaySingleAtPoint(paperSound,transform.position);
+            Y_Aoudio.instance.PlaySingleAtPoint(paperSound,transform.position);
 
             //关闭这个纸Gameobject物体
             gameObject.SetActive(false);

@@ -15,7 +15,7 @@ public class SpikeTrigger : MonoBehaviour {
             other.transform.localScale = new Vector3(1, 0.5f, 1);
 
             // 产生音乐
-            XAudioController.instance.PlaySingle(failSound);
+            Y_Aoudio.instance.PlaySingle(failSound);
 
             // The 0.5 s delay lets the squash and sound show before dieUI sets timeScale to 0.
             Invoke("ShowDieUI", 0.5f);
