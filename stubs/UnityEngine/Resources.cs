@@ -23,7 +23,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-        /// $RESOURCES_PATH, else the nearest Assets/Resources from the current directory up.
+        /// $RESOURCES_PATH, else the nearest Assets/Resources (the project's src/Assets/Resources) from the current directory up.
         public static string root
         {
             get
@@ -31,7 +31,8 @@ namespace UnityEngine
                 string env = Environment.GetEnvironmentVariable("RESOURCES_PATH");
                 if (!string.IsNullOrEmpty(env)) return Path.GetFullPath(env);
                 for (DirectoryInfo d = new DirectoryInfo(Directory.GetCurrentDirectory()); d != null; d = d.Parent)
-                    if (Directory.Exists(Path.Combine(d.FullName, "Assets", "Resources"))) return Path.Combine(d.FullName, "Assets", "Resources");
+                    foreach (string assets in new[] { "Assets", Path.Combine("src", "Assets") })
+                        if (Directory.Exists(Path.Combine(d.FullName, assets, "Resources"))) return Path.Combine(d.FullName, assets, "Resources");
                 return Path.GetFullPath(Path.Combine("Assets", "Resources"));
             }
         }
