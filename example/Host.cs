@@ -25,6 +25,7 @@ public class Host
         Engine.Reset();
         SceneManager.Reset();
         Input.Reset();
+        Screen.orientation = ScreenOrientation.Portrait;
         GUI.Reset();
         Vuforia.CameraDevice.Reset();
         Vuforia.TrackerManager.Reset();
@@ -47,7 +48,8 @@ public class Host
 
     public void Run(string line)
     {
-        string[] a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        // a word in double quotes may hold spaces, as a PATH under "UI Root" does
+        string[] a = System.Text.RegularExpressions.Regex.Matches(line.Trim(), "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToArray();
         if (a.Length == 0 || a[0].StartsWith("#")) return;
         try { Command(a, line.Trim()); }
         catch (Exception e) { output.WriteLine("[host] " + a[0] + ": " + e.Message); }

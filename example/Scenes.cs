@@ -42,5 +42,54 @@ public static partial class Scenes
     {
         Obj("Spinner", typeof(righbody));
         Obj("Coin", typeof(gold));
+        // the touch, camera and debug helpers: the main camera 10 in front of the origin, draggable boxes below it
+        GameObject cam = Obj("Main Camera", typeof(Camera), typeof(EnableCameraDepthInForward));
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(0, 0, -10);
+        GameObject model = Obj("Model");
+        tuch byTouch = Obj("TuchTouch", typeof(tuch)).GetComponent<tuch>();
+        byTouch.controlType = ControlType.touchControl;
+        foreach (tuch t in new[] { Obj("Tuch", typeof(BoxCollider), typeof(tuch)).GetComponent<tuch>(), byTouch })
+        {
+            t.rotTarget = t.transform;
+            t.rotSpeedScalar = 1;
+            t.transform.position = new Vector3(-3, -2, 0);
+        }
+        Obj("Follow", typeof(BoxCollider), typeof(followTex)).transform.position = new Vector3(3, -2, 0);
+        Obj("LookCamera", typeof(DragRecognizer), typeof(globalCameraLook)).GetComponent<globalCameraLook>().Target = model.transform;
+        GameObject acc = Obj("Acc", typeof(UILabel), typeof(AccelerationHandler));
+        acc.GetComponent<AccelerationHandler>().accelerationLb = acc.GetComponent<UILabel>();
+        Obj("Canvas/Text", typeof(UnityEngine.UI.Text));
+        Obj("Timer", typeof(tex));
+        Obj("longjuanfeng");
+        Obj("Tap", typeof(TapRecognizer), typeof(TapTutorial));
+        Obj("Debug", typeof(DebugOnGUI), typeof(TouchController)).GetComponent<TouchController>().targetGo = model;
+        Obj("Clear/Box", typeof(BoxCollider));
+        Obj("Clear/Ball", typeof(SphereCollider));
+        Obj("Clear", typeof(ClearCollider));
+        // an FXMaker effect that linked a detached object; its flash must never show
+        NcDetachObject.Create(Obj("Effect", typeof(EffectScriptSample)), Obj("Link", typeof(EffectScriptSample)));
+        GameObject flash = Obj("Link/Flash");
+        flash.SetActive(false);
+        flash.AddComponent<NcDontActive>();
+        LogCapturer log = Obj("LogCapturer", typeof(LogCapturer)).GetComponent<LogCapturer>();
+        log.viewObj = Obj("LogCapturer/View");
+        log.confirmBtn = Obj("LogCapturer/View/Confirm", typeof(BoxCollider));
+        log.scrollBar = Obj("LogCapturer/View/ScrollBar");
+        log.contentLb = Obj("LogCapturer/View/Content", typeof(UILabel)).GetComponent<UILabel>();
+        log.stackTraceLb = Obj("LogCapturer/View/StackTrace", typeof(UILabel)).GetComponent<UILabel>();
+        log.logWindow = Obj("LogCapturer/LogWindow");
+        log.logList = Obj("LogCapturer/LogWindow/List", typeof(UILabel), typeof(UITextList)).GetComponent<UITextList>();
+        log.logList.textLabel = log.logList.GetComponent<UILabel>();
+        log.TestBtn = Obj("LogCapturer/TestBtn", typeof(BoxCollider));
+        SimpleProgressBar bar = Obj("Bar", typeof(SimpleProgressBar)).GetComponent<SimpleProgressBar>();
+        bar.barImage = Obj("Bar/Sprite", typeof(UISprite)).GetComponent<UISprite>();
+        bar.textureBar = Obj("Bar/Texture", typeof(UITexture)).GetComponent<UITexture>();
+        bar.text = Obj("Bar/Text", typeof(UILabel)).GetComponent<UILabel>();
+        Tip tip = Obj("Tip", typeof(UISprite), typeof(TweenAlpha), typeof(Tip)).GetComponent<Tip>();
+        tip.lb = Obj("Tip/Label", typeof(UILabel)).GetComponent<UILabel>();
+        TweenAlpha fade = tip.GetComponent<TweenAlpha>();
+        fade.from = 0; fade.enabled = false;
+        tip.gameObject.SetActive(false);
     }
 }

@@ -55,7 +55,8 @@ public class AssetUpdateManager : MonoBehaviour {
     #endregion
 
     #region 服务器地址
-    private static string m_sever_main_json_url = "http://203.0.113.15/api/model?proName=arshow";
+    //服务器地址取环境变量ASSET_SERVER_URL, 没有时为原地址
+    private static string m_sever_main_json_url { get { return (Environment.GetEnvironmentVariable("ASSET_SERVER_URL") ?? "http://203.0.113.15") + "/api/model?proName=arshow"; } }
     #endregion
     public static AssetUpdateManager Instance
     {
@@ -197,7 +198,7 @@ public class AssetUpdateManager : MonoBehaviour {
 
         if (m_server_data.Keys.Count == 0)
         {
-            string m_main_json_path = m_main_json_dir + "/MainServerJson.json";
+            string m_main_json_path = m_main_json_dir + "/MainServerJsonAndroid.json";
 
             //服务器获取整个主目录
             string content = CFileUtil.LoadFile(m_main_json_path);
@@ -429,6 +430,7 @@ public class AssetUpdateManager : MonoBehaviour {
         //是否有错误日志
         if (www.error != null)
         {
+            m_loading_item.Clear(); //失败的项不出队会挡住重新下载, 重新下载时重新排队
             if (m_error_callback != null)
             {
                 m_error_callback();
@@ -523,7 +525,7 @@ public class AssetUpdateManager : MonoBehaviour {
             Directory.CreateDirectory(dir);
         }
 
-        string path = dir + "/" + m_cur_scene_name + ".json";
+        string path = dir + "/" + m_cur_scene_name + "Android.json";
         CFileUtil.SaveFile(path, m_scene_json);
     }
 

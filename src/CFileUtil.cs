@@ -317,6 +317,7 @@ public class CFileUtil
 
         if (strDirectory == string.Empty)
             strDirectory = Directory.GetCurrentDirectory();
+        if (!strDirectory.EndsWith("/")) strDirectory += "/";
 
         using (ZipInputStream s = new ZipInputStream(File.OpenRead(zipedFile)))
         {

@@ -118,6 +118,8 @@ public class CloudPlayVideo : MonoBehaviour
     void Start()
     {
         mesh = GetComponent<RenderHeads.Media.AVProVideo.ApplyToMesh>();
+        media = GetComponent<RenderHeads.Media.AVProVideo.MediaPlayer>();
+        media.Events.AddListener(OnVideoEvent);
 
         icon = transform.FindChild("Icon").gameObject;
         //调整视频图

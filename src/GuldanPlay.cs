@@ -268,6 +268,7 @@ public class GuldanPlay : MonoBehaviour,IRefresh,ISound {
 	void ShowGuldanSpiritSiphon()
 	{
 		guldanAnim.Play("Idle");
+		spiritSiphonEffect.SetActive(true);
 		isEndIdle = true;
 		Debug.LogError("Guldan Show Idle!");
 	}

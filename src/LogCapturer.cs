@@ -87,7 +87,12 @@ public class LogCapturer : MonoBehaviour {
     /// <param name="stacktrace">堆栈内容</param>
     /// <param name="type">日志类型</param>
     void OnLogGet(string condition, string stacktrace, LogType type) {
-        
+        logList.Add(condition);
+        if (type == LogType.Error || type == LogType.Exception) {
+            contentLb.text = condition;
+            stackTraceLb.text = stacktrace;
+            viewObj.SetActive(true);
+        }
     }
 
 

@@ -418,6 +418,8 @@ public class LongXiaStateManage : MonoBehaviour, IRefresh,ISound
         state = LongXiaState.ScanPoster;
         currentStepFinish = true;
         nextStepFinish = false;
+        isTimeCount = false;
+        CancelInvoke("CircleCancel");
         if (longxiaTalkEffect.GetComponent<TalkEffectControl>() != null)
         {
             Destroy(longxiaTalkEffect.GetComponent<TalkEffectControl>());

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -32,7 +31,7 @@ public static class LuaUtil
     public static object[] CallMethod(string module, string func, params object[] args)
     {
         LuaScriptMgr luaMgr = Dto.LuaMgr;
-        string dir = Path.Combine(luaMgr.LuaPath, SceneManager.GetActiveScene().name + "_lua");
+        string dir = DataPath + "Lua/" + SceneManager.GetActiveScene().name + "_lua"; //与AssetUpdateManager解压lua的目录相同
         if (dir != sceneLuaDir)
         {
             luaMgr.AddSearchPath(dir);

@@ -26,7 +26,7 @@ public class TalkEffectControl : MonoBehaviour {
         {
             deltaTime -= Time.deltaTime;
         }
-        else
+        else if (deltaTime > -1)
             deltaTime = 0;
 		if(deltaTime == 0)
         {

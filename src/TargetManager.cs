@@ -40,6 +40,7 @@ public class TargetManager : MonoBehaviour
         // Additive, so the main scene stays loaded; the name must be a scene in the build.
         async = SceneManager.LoadSceneAsync(currentName, LoadSceneMode.Additive);
         yield return async;
+        isLoad = false;
 
         // The target scene must hold an active object named exactly like the scene.
         GameObject go = GameObject.Find(currentName);

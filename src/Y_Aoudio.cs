@@ -32,7 +32,8 @@ public class Y_Aoudio : MonoBehaviour ,ISound
     void Start()
     {
         // Competes with ZhuChuangControl for ISoundImpl; whichever Start runs later is used.
-        FindSceneManager.Instance.ISoundImpl = this;
+        if (FindSceneManager.Instance != null)
+            FindSceneManager.Instance.ISoundImpl = this;
     }
 
     /// <summary>

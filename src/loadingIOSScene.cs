@@ -107,7 +107,7 @@ public class loadingIOSScene : MonoBehaviour
         coroutine = null;
 
         if (!string.IsNullOrEmpty(addtiveScene))
-            SceneManager.LoadScene(addtiveScene);
+            SceneManager.LoadScene(addtiveScene, LoadSceneMode.Additive);
 
         async.allowSceneActivation = true;
     }

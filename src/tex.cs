@@ -26,11 +26,12 @@ using UnityEngine.UI;
         void Update()
         {
 
-            // Once the count reaches 0, Find is called every frame; after Canvas is deactivated,
-            // Find returns null.
+            // Once the count reaches 0, Canvas hides and the countdown stops.
             if (fixedTime == 0)
             {
                 GameObject.Find("Canvas").SetActive(false);
+                CancelInvoke("CountDown");
+                fixedTime--;
             }
 
             // nowTime is read only once in Start, so this test gives the same result on every

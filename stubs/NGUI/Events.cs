@@ -16,10 +16,15 @@ public class EventDelegate
     public EventDelegate(Callback call) { callback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
+    /// The argument the inspector gives a method that takes one.
+    public class Parameter { public UnityEngine.Object obj; }
+    public Parameter[] parameters = new Parameter[0];
+
     public bool Execute()
     {
         if (callback != null) { callback(); return true; }
-        return target != null && Engine.Call(target, methodName, null, false);
+        bool arg = parameters.Length > 0;
+        return target != null && Engine.Call(target, methodName, arg ? parameters[0].obj : null, arg);
     }
 
     /// Runs each delegate of the list; one that throws is logged and the rest still run.

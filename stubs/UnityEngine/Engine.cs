@@ -39,6 +39,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
         internal Func<bool> Waiting;
         internal bool EndOfFrame, FixedStep, Done;
+        internal int Frame;
     }
 
     public static class Time
@@ -190,13 +191,13 @@ namespace UnityEngine
             {
                 if (c.Done || !phase(c)) continue;
                 if (c.Owner.destroyed || !c.Owner.gameObject.activeInHierarchy) { c.Done = true; coroutines.Remove(c); continue; }
-                if (c.Waiting != null && c.Waiting()) continue;
+                if (c.Frame == Time.frameCount && !c.EndOfFrame || c.Waiting != null && c.Waiting()) continue;
                 Advance(c);
             }
         }
         static void Advance(Coroutine c)
         {
-            c.Waiting = null; c.EndOfFrame = c.FixedStep = false;
+            c.Waiting = null; c.EndOfFrame = c.FixedStep = false; c.Frame = Time.frameCount;
             while (c.Stack.Count > 0)
             {
                 IEnumerator top = c.Stack.Peek();

@@ -121,7 +121,8 @@ namespace UnityEngine
     }
 
     /// http(s) is fetched on a background task; file:// (and jar:file://...!/assets/, read from
-    /// streamingAssetsPath) is read at once.
+    /// streamingAssetsPath) is read at once. A fetch ends at the soonest in the frame after it began;
+    /// until it ends, each frame gives it up to 1/30 s of real time, as a frame of the player lasts.
     public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient();
@@ -130,13 +131,15 @@ namespace UnityEngine
         volatile float fraction;
         byte[] data;
         string failure;
+        Task fetch;
+        int bornFrame, waitedFrame = -1;
 
         public string url { get; private set; }
 
         public WWW(string url)
         {
             this.url = url;
-            if (url.StartsWith("http://") || url.StartsWith("https://")) Task.Run(Fetch);
+            if (url.StartsWith("http://") || url.StartsWith("https://")) { bornFrame = Time.frameCount; fetch = Task.Run(Fetch); }
             else if (url.StartsWith("file://") || url.StartsWith("jar:file://"))
             {
                 int apk = url.IndexOf("!/assets/");
@@ -175,11 +178,18 @@ namespace UnityEngine
         }
         void Finish(byte[] body, string err) { data = body; failure = err; done = true; }
 
-        public override bool keepWaiting { get { return !done; } }
-        public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1 : fraction; } }
-        public string error { get { return done ? failure : null; } }
-        public byte[] bytes { get { return done && data != null ? data : new byte[0]; } }
+        bool Ready()
+        {
+            if (fetch == null || done && Time.frameCount != bornFrame) return done;
+            if (Time.frameCount == bornFrame) return false;
+            if (waitedFrame != Time.frameCount) { waitedFrame = Time.frameCount; fetch.Wait(33); }
+            return done;
+        }
+        public override bool keepWaiting { get { return !Ready(); } }
+        public bool isDone { get { return Ready(); } }
+        public float progress { get { return Ready() ? 1 : fraction; } }
+        public string error { get { return Ready() ? failure : null; } }
+        public byte[] bytes { get { return Ready() && data != null ? data : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
         public Texture2D texture
         {

@@ -1,6 +1,6 @@
 // Stand-in for Vuforia's video playback sample: VideoPlaybackBehaviour, VideoPlayerHelper, PlayVideo and
 // MenuOptions (global namespace), written from the calls in src/. The player walks through its states
-// in real (unscaled) time: READY a frame after loading, PLAYING on Play, REACHED_END after Duration.
+// in real (unscaled) time: READY LoadTime after loading, PLAYING on Play, REACHED_END after Duration.
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +10,7 @@ public class VideoPlayerHelper
 {
     public enum MediaState { REACHED_END, PAUSED, STOPPED, PLAYING, READY, NOT_READY, ERROR, PLAYING_FULLSCREEN }
 
-    public float Duration = 10f;
+    public float Duration = 10f, LoadTime = 0.5f;
     bool initialized, loading;
     string filename;
     MediaState state = MediaState.NOT_READY;
@@ -23,7 +23,7 @@ public class VideoPlayerHelper
     public bool Init() { initialized = true; return true; }
     public bool Deinit() { Unload(); bool was = initialized; initialized = false; return was; }
 
-    /// Starts loading the clip: it is READY from the next frame, or in ERROR when there is no file name.
+    /// Starts loading the clip: it is READY LoadTime seconds later, or in ERROR when there is no file name.
     public bool Load(string filename)
     {
         if (!initialized) return false;
@@ -47,7 +47,7 @@ public class VideoPlayerHelper
 
     public MediaState GetStatus()
     {
-        if (loading && Time.unscaledTime > loadedAt)
+        if (loading && Time.unscaledTime >= loadedAt + LoadTime)
         {
             loading = false;
             state = string.IsNullOrEmpty(filename) ? MediaState.ERROR : MediaState.READY;

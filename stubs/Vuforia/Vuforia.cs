@@ -16,6 +16,7 @@ namespace Vuforia
         // what the host's dump shows of the device
         public CameraDevice.CameraDirection CameraDirection { get { return CameraDevice.Instance.Direction; } }
         public bool CameraRunning { get { return CameraDevice.Instance.IsStarted; } }
+        public string CameraCalls { get { return string.Join(", ", CameraDevice.Calls); } }
         public bool TrackerActive { get { ObjectTracker t = TrackerManager.Instance.GetTracker<ObjectTracker>(); return t != null && t.IsActive; } }
         public bool Recognizing { get { ObjectTracker t = TrackerManager.Instance.GetTracker<ObjectTracker>(); return t != null && t.TargetFinder.IsRequesting; } }
 
