@@ -37,6 +37,28 @@ public static partial class Scenes
         return parent.gameObject;
     }
 
+    /// Makes the object at PATH with the component T and gives that component.
+    public static T Add<T>(string path) where T : Component { return (T)Obj(path, typeof(T)).GetComponent(typeof(T)); }
+
+    /// A Find scene's shell: FindSceneManager with ShowButtons and its camera Plane.
+    static void FindShell()
+    {
+        Obj("FindSceneManager", typeof(FindSceneManager), typeof(ShowButtons));
+        Obj("FindSceneManager/Plane", typeof(MeshRenderer));
+    }
+
+    /// The audio controller: Y_Aoudio with its effect source and its looping music.
+    static Y_Aoudio AudioController()
+    {
+        GameObject audio = Obj("AudioController", typeof(AudioSource), typeof(AudioSource), typeof(Y_Aoudio));
+        Y_Aoudio y = audio.GetComponent<Y_Aoudio>();
+        AudioSource[] sources = audio.GetComponents<AudioSource>();
+        y.efxSource = sources[0]; y.musicSource = sources[1];
+        y.efxSource.playOnAwake = false;
+        y.musicSource.clip = new AudioClip("bgm", 60); y.musicSource.loop = true;
+        return y;
+    }
+
     [Scene]
     static void Sandbox()
     {

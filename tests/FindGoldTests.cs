@@ -65,7 +65,7 @@ public class FindGoldTests
     public void PlayStopEndsTheGameRefreshTogglesSoundAndReloads()
     {
         var run = Play();
-        AudioSource music = Find("Y_Aoudio/music").GetComponent<AudioSource>();
+        AudioSource music = Find("AudioController").GetComponents<AudioSource>()[1];
         run.Run("click \"" + Ui + "refresh\"");
         Assert.False(music.isPlaying);
         run.Run("send FindSceneManager OnSoundSwitchBtnClick");

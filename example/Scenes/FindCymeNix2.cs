@@ -12,14 +12,8 @@ public static partial class Scenes
         GameObject cam = Obj("Main Camera", typeof(Camera), typeof(AudioListener));
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0, 1, -5);
-        Obj("FindSceneManager", typeof(FindSceneManager), typeof(ShowButtons));
-        Obj("FindSceneManager/Plane", typeof(MeshRenderer));
-        GameObject audio = Obj("AudioController", typeof(AudioSource), typeof(AudioSource), typeof(Y_Aoudio));
-        Y_Aoudio y = audio.GetComponent<Y_Aoudio>();
-        AudioSource[] sources = audio.GetComponents<AudioSource>();
-        y.efxSource = sources[0]; y.musicSource = sources[1];
-        y.efxSource.playOnAwake = false;
-        y.musicSource.clip = new AudioClip("bgm", 60); y.musicSource.loop = true;
+        FindShell();
+        AudioController();
         foreach (string s in new[] { "drink", "break", "breath", "glassBreak", "kick", "shootFly", "shootStart" })
         {
             AudioSource a = Obj("AudioList/" + s, typeof(AudioSource)).GetComponent<AudioSource>();

@@ -7,15 +7,8 @@ public static partial class Scenes
     [Scene]
     static void FindGold()
     {
-        Obj("FindSceneManager", typeof(FindSceneManager), typeof(ShowButtons));
-        Obj("FindSceneManager/Plane", typeof(MeshRenderer));
-        Y_Aoudio audio = Obj("Y_Aoudio", typeof(Y_Aoudio)).GetComponent<Y_Aoudio>();
-        audio.efxSource = Obj("Y_Aoudio/efx", typeof(AudioSource)).GetComponent<AudioSource>();
-        audio.efxSource.playOnAwake = false;
-        audio.musicSource = Obj("Y_Aoudio/music", typeof(AudioSource)).GetComponent<AudioSource>();
-        audio.musicSource.clip = new AudioClip("bgm", 30);
-        audio.musicSource.loop = true;
-        audio.audioClip = System.Array.ConvertAll(new[] { "over", "smoke", "click", "clip3", "gold", "miss", "win", "go" }, n => new AudioClip(n, 0.5f));
+        FindShell();
+        AudioController().audioClip = System.Array.ConvertAll(new[] { "over", "smoke", "click", "clip3", "gold", "miss", "win", "go" }, n => new AudioClip(n, 0.5f));
 
         // the coin kinds: templates under an inactive parent, so only their copies fall
         GameObject tree = Obj("treeDM", typeof(treeDM));

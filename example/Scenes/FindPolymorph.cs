@@ -13,8 +13,7 @@ public static partial class Scenes
         cam.tag = "MainCamera";
         AudioSource music = cam.GetComponent<AudioSource>();
         music.clip = new AudioClip("bgm", 60); music.loop = true; music.Play();
-        Obj("FindSceneManager", typeof(FindSceneManager), typeof(ShowButtons));
-        Obj("FindSceneManager/Plane", typeof(MeshRenderer));
+        FindShell();
         Obj("camTexture", typeof(MeshRenderer));
         Obj("GuldanCam", typeof(Camera)).transform.position = new Vector3(0, 1, -10);
 

@@ -7,12 +7,9 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static T LxAdd<T>(string path) where T : Component { return (T)Obj(path, typeof(T)).GetComponent(typeof(T)); }
-
     static void LongXiaShell()
     {
-        Obj("FindSceneManager", typeof(FindSceneManager), typeof(ShowButtons));
-        Obj("FindSceneManager/Plane", typeof(MeshRenderer));
+        FindShell();
         GameObject cam = Obj("LongXiaCam", typeof(Camera), typeof(AudioListener));
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0, 0, -10);
@@ -20,7 +17,7 @@ public static partial class Scenes
 
     static Animation LxClip(string path, string clip, float length)
     {
-        Animation a = LxAdd<Animation>(path);
+        Animation a = Add<Animation>(path);
         a.clip = new AnimationClip(clip, length);
         a.playAutomatically = false;
         return a;
@@ -28,7 +25,7 @@ public static partial class Scenes
 
     static AudioSource LxSound(string path, string clip, bool onAwake)
     {
-        AudioSource s = LxAdd<AudioSource>(path);
+        AudioSource s = Add<AudioSource>(path);
         s.clip = new AudioClip(clip, 2);
         s.playOnAwake = onAwake;
         return s;
@@ -40,20 +37,20 @@ public static partial class Scenes
         LongXiaShell();
         Obj("Root/OBJ/GateHead");
         LxSound("Root/OBJ/Water", "water", true).loop = true;
-        LxAdd<BoxCollider>("Root/OBJ/Water").size = new Vector3(4, 1, 4);
-        Animator big = LxAdd<Animator>("Root/OBJ/dalongxai");
+        Add<BoxCollider>("Root/OBJ/Water").size = new Vector3(4, 1, 4);
+        Animator big = Add<Animator>("Root/OBJ/dalongxai");
         big.AddState("idle", 1, true);
         big.AddState("show", 12);
         big.AddTransition("idle", "show", "Trigger0");
-        LxAdd<LobsterAnimatorControl>("Root/OBJ/dalongxai");
+        Add<LobsterAnimatorControl>("Root/OBJ/dalongxai");
         LxClip("Root/OBJ/Panzi", "panzi", 1);
-        LxAdd<BoxCollider>("Root/OBJ/Panzi").transform.position = new Vector3(3, 0, 0);
+        Add<BoxCollider>("Root/OBJ/Panzi").transform.position = new Vector3(3, 0, 0);
         Obj("Root/OBJ/StandingArea");
         LxClip("Root/OBJ/LittleLobster", "fly", 2);
         LxClip("Root/OBJ/LittleLobster_1", "fly2", 2);
         Obj("Root/EFFECT/pic_text01");
         Obj("Root/EFFECT/pic_text02");
-        LxAdd<ParticleSystem>("Root/EFFECT/FX_water").loop = false;
+        Add<ParticleSystem>("Root/EFFECT/FX_water").loop = false;
         LxSound("Root/EFFECT/FX_hit", "hit", true);
         Obj("Root/EFFECT/FX_boom");
         foreach (string s in new[] { "waterfallSound", "wavetailSound", "angerSound", "boomSound" }) LxSound("Root/AUDIO/" + s, s, false);

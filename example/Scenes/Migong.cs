@@ -60,12 +60,7 @@ public static partial class Scenes
         spikes.GetComponent<BoxCollider>().size = new Vector3(1, 1, 3);
         MigongTrigger("Maze/Exit", 0, 10, typeof(GameOver)).GetComponent<GameOver>().winSound = new AudioClip("win", 2);
 
-        GameObject audio = Obj("AudioController", typeof(AudioSource), typeof(AudioSource), typeof(Y_Aoudio));
-        Y_Aoudio y = audio.GetComponent<Y_Aoudio>();
-        AudioSource[] sources = audio.GetComponents<AudioSource>();
-        y.efxSource = sources[0]; y.musicSource = sources[1];
-        y.efxSource.playOnAwake = false;
-        y.musicSource.clip = new AudioClip("bgm", 60); y.musicSource.loop = true;
+        AudioController();
     }
 
     static void MigongButton(string path, migong_UIController ui, string method, GameObject arg)

@@ -21,8 +21,6 @@ public static partial class Scenes
 {
     static class ShellParts
     {
-        public static T Add<T>(string path) where T : Component { return (T)Obj(path, typeof(T)).GetComponent(typeof(T)); }
-
         public static AudioSource Music()
         {
             AudioSource music = Add<AudioSource>("BgMusic");
@@ -50,16 +48,16 @@ public static partial class Scenes
         GameObject cam = Obj("ARCamera", typeof(Camera), typeof(VuforiaBehaviour));
         cam.tag = "MainCamera";
         AudioSource music = ShellParts.Music();
-        ScanSceneManager m = ShellParts.Add<ScanSceneManager>("ScanSceneManager");
+        ScanSceneManager m = Add<ScanSceneManager>("ScanSceneManager");
         m.vuforiaBehaviour = cam.GetComponent<VuforiaBehaviour>();
         m.selectionCamera = cam.GetComponent<Camera>();
         m.bgMusic = music;
-        m.descLb = ShellParts.Add<UILabel>("UI/DescLb");
-        ShellParts.Add<TargetManager>("ScanSceneManager").recCamera = cam;
+        m.descLb = Add<UILabel>("UI/DescLb");
+        Add<TargetManager>("ScanSceneManager").recCamera = cam;
         Obj("Target", typeof(ShellTarget));
 
-        ButtonHandler b = ShellParts.Add<ButtonHandler>("UI");
-        b.filePath = ShellParts.Add<UILabel>("UI/FilePath");
+        ButtonHandler b = Add<ButtonHandler>("UI");
+        b.filePath = Add<UILabel>("UI/FilePath");
         b.backBtn = Obj("UI/BackBtn");
         b.changeCameraBtn = Obj("UI/ChangeCameraBtn");
         b.soundSwitchBtn = Obj("UI/SoundSwitchBtn", typeof(UISprite));
@@ -68,23 +66,23 @@ public static partial class Scenes
         b.photoBtn = Obj("UI/PhotoBtn");
         b.movieBtn = Obj("UI/MovieBtn", typeof(UISprite));
         b.stopMovieBtn = Obj("UI/StopMovieBtn");
-        b.thumbTexture = ShellParts.Add<UITexture>("UI/ThumbTexture");
+        b.thumbTexture = Add<UITexture>("UI/ThumbTexture");
         b.movieFlag = Obj("UI/ThumbTexture/MovieFlag");
         b.movieFlag.SetActive(false);
         b.bgMusic = music;
         b.myCamera = cam;
-        b.movieRecordTimeLb = ShellParts.Add<UILabel>("UI/MovieRecordTime");
-        b.movieRecordProgressBar = ShellParts.Add<SimpleProgressBar>("UI/ProgressBar");
-        b.movieRecordProgressBar.barImage = ShellParts.Add<UISprite>("UI/ProgressBar/Bar");
-        b.movieRecordProgressBar.text = ShellParts.Add<UILabel>("UI/ProgressBar/Text");
-        b.tip = ShellParts.Add<Tip>("UI/Tip");
-        b.tip.lb = ShellParts.Add<UILabel>("UI/Tip/Label");
+        b.movieRecordTimeLb = Add<UILabel>("UI/MovieRecordTime");
+        b.movieRecordProgressBar = Add<SimpleProgressBar>("UI/ProgressBar");
+        b.movieRecordProgressBar.barImage = Add<UISprite>("UI/ProgressBar/Bar");
+        b.movieRecordProgressBar.text = Add<UILabel>("UI/ProgressBar/Text");
+        b.tip = Add<Tip>("UI/Tip");
+        b.tip.lb = Add<UILabel>("UI/Tip/Label");
         Obj("UI/Tip", typeof(TweenAlpha)).SetActive(false);
 
-        ScanSceneUIManager ui = ShellParts.Add<ScanSceneUIManager>("UI");
+        ScanSceneUIManager ui = Add<ScanSceneUIManager>("UI");
         ui.toolViewBg = Obj("UI/ToolViewBg");
         ui.scanUI = Obj("UI/ScanUI");
-        ui.lineTP = ShellParts.Add<TweenPosition>("UI/ScanUI/Line");
+        ui.lineTP = Add<TweenPosition>("UI/ScanUI/Line");
         ui.lineTP.from = new Vector3(0, 300, 0);
         ui.lineTP.to = new Vector3(0, -300, 0);
         ui.lineTP.duration = 2;
@@ -98,23 +96,23 @@ public static partial class Scenes
         cam.tag = "MainCamera";
         AudioSource music = ShellParts.Music();
         GameObject model = ShellParts.CameraView(new Vector3(0, -5, 0));   // the gyro camera looks down from a phone lying flat
-        Animator anim = ShellParts.Add<Animator>("Model");
+        Animator anim = Add<Animator>("Model");
         anim.AddState("Idle", 1, true);
-        TapHandler tap = ShellParts.Add<TapHandler>("Model");
+        TapHandler tap = Add<TapHandler>("Model");
         tap.animator = anim;
         tap.fsmName = new[] { "idle", "open", "close" };
         foreach (string s in tap.fsmName) anim.AddTransition(null, char.ToUpper(s[0]) + s.Substring(1), s);
-        ShellParts.Add<TouchController>("TouchController").targetGo = model;
-        TapRecognizer modelTap = ShellParts.Add<TapRecognizer>("Gestures");
+        Add<TouchController>("TouchController").targetGo = model;
+        TapRecognizer modelTap = Add<TapRecognizer>("Gestures");
         modelTap.EventMessageName = "OnTapGesture";
         Obj("Gestures", typeof(ScreenRaycaster));
 
-        PlaySceneManager m = ShellParts.Add<PlaySceneManager>("PlaySceneManager");
+        PlaySceneManager m = Add<PlaySceneManager>("PlaySceneManager");
         m.bgMusic = music;
         m.model = model;
         m.myCamera = cam;
 
-        PlaySceneUIManager ui = ShellParts.Add<PlaySceneUIManager>("UI");
+        PlaySceneUIManager ui = Add<PlaySceneUIManager>("UI");
         ui.backBtn = Obj("UI/BackBtn");
         ui.changeCameraBtn = Obj("UI/ChangeCameraBtn");
         ui.refreshBtn = Obj("UI/RefreshBtn");
@@ -124,12 +122,12 @@ public static partial class Scenes
         ui.dialog = Obj("UI/Dialog");
         ui.closeBtn = Obj("UI/TemplateBottomBg/View/CloseBtn");
         ui.templateBottomBgGo = Obj("UI/TemplateBottomBg");
-        ShellParts.Add<TemplateBottomBg>("UI/TemplateBottomBg").viewObj = Obj("UI/TemplateBottomBg/View");
+        Add<TemplateBottomBg>("UI/TemplateBottomBg").viewObj = Obj("UI/TemplateBottomBg/View");
         Obj("UI/TemplateBottomBg/View").SetActive(false);
-        GestureRecognizer press = ShellParts.Add<TapRecognizer>("UI/PhotoMovieBtn");
+        GestureRecognizer press = Add<TapRecognizer>("UI/PhotoMovieBtn");
         press.EventMessageName = "OnPhotoMovieBtnTap";
         press.EventMessageTarget = ui.gameObject;
-        press = ShellParts.Add<LongPressRecognizer>("UI/PhotoMovieBtn");
+        press = Add<LongPressRecognizer>("UI/PhotoMovieBtn");
         press.EventMessageName = "OnPhotoMovieBtnLongPress";
         press.EventMessageTarget = ui.gameObject;
     }
@@ -139,12 +137,12 @@ public static partial class Scenes
     {
         GameObject cam = Obj("Camera", typeof(Camera));
         cam.tag = "MainCamera";
-        FindSceneManager m = ShellParts.Add<FindSceneManager>("FindSceneManager");
+        FindSceneManager m = Add<FindSceneManager>("FindSceneManager");
         m.bgMusic = ShellParts.Music();
         m.myCamera = cam;
         m.model = ShellParts.CameraView(new Vector3(0, 0, 5));
         Obj("Target", typeof(ShellTarget));
-        m.descLb = ShellParts.Add<UILabel>("UI/DescLb");
+        m.descLb = Add<UILabel>("UI/DescLb");
     }
 
     [Scene]

@@ -7,8 +7,7 @@ public static partial class Scenes
     [Scene]
     static void SmartCar()
     {
-        Obj("FindSceneManager", typeof(FindSceneManager), typeof(ShowButtons));
-        Obj("FindSceneManager/Plane", typeof(MeshRenderer));
+        FindShell();
         GameObject cam = Obj("MyCamera", typeof(Camera));
         cam.tag = "MainCamera";
 

@@ -9,8 +9,7 @@ public static partial class Scenes
     [Scene]
     static void ZhuChuang()
     {
-        Obj("FindSceneManager", typeof(FindSceneManager), typeof(ShowButtons));
-        Obj("FindSceneManager/Plane", typeof(MeshRenderer));
+        FindShell();
         Obj("ZhuChuangObj", typeof(ZhuChuangControl), typeof(BoxCollider));
         foreach (string n in new[] { "moring", "Noon", "Afternoon", "night" }) Obj("ZhuChuangObj/zhuchuang_" + n, typeof(MeshRenderer));
         GameObject cam = Obj("ZhuChuangCam", typeof(Camera), typeof(AudioListener));
