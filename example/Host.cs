@@ -177,13 +177,14 @@ public class Host
         {
             if (c is Transform) continue;
             var parts = new List<string>();
+            var shown = new HashSet<string>();
             for (Type type = c.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
             {
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-                    parts.Add(f.Name + "=" + Show(f.GetValue(c)));
+                    if (shown.Add(f.Name)) parts.Add(f.Name + "=" + Show(f.GetValue(c)));
                 foreach (PropertyInfo p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                     // a renderer's material and materials make its own copies when read: its shared ones are shown
-                    if (p.CanRead && p.GetIndexParameters().Length == 0 && !(c is Renderer && p.Name.StartsWith("material")))
+                    if (p.CanRead && p.GetIndexParameters().Length == 0 && !(c is Renderer && p.Name.StartsWith("material")) && shown.Add(p.Name))
                     {
                         object v;
                         try { v = p.GetValue(c); } catch { continue; }
