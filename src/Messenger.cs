@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// C#事件中心: 按key注册监听, 广播时按注册顺序调用;
@@ -9,7 +8,6 @@ using UnityEngine;
 public static class Messenger
 {
     static Dictionary<string, List<Delegate>> eventTable = new Dictionary<string, List<Delegate>>();
-    static MessengerHelper helper;
 
     public static void AddListener(string key, Callback handler) { Add(key, handler); }
     public static void AddListener<T>(string key, Callback<T> handler) { Add(key, handler); }
@@ -18,11 +16,6 @@ public static class Messenger
 
     static void Add(string key, Delegate handler)
     {
-        // MessengerHelper跨场景常驻, 它被禁用时清空所有监听
-        if (helper == null)
-        {
-            helper = new GameObject("MessengerHelper").AddComponent<MessengerHelper>();
-        }
         List<Delegate> list;
         if (!eventTable.TryGetValue(key, out list))
         {
