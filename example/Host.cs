@@ -66,6 +66,9 @@ public class Host
             case "drag": UICamera.Notify(Find(a[1]), "OnDrag", new Vector2(F(a[2]), F(a[3]))); break;
             case "drop": Drop(Find(a[1]), a.Length > 2 ? Find(a[2]) : null); break;
             case "track": Find(a[1]).GetComponent<Vuforia.TrackableBehaviour>().OnTrackerUpdate((Vuforia.TrackableBehaviour.Status)Enum.Parse(typeof(Vuforia.TrackableBehaviour.Status), a[2])); break;
+            case "cloud":
+                string meta = a.Length > 2 ? a[2] : "";
+                Find(a[1]).GetComponent<Vuforia.CloudRecoBehaviour>().OnSearchResult(new Vuforia.TargetFinder.TargetSearchResult { TargetName = System.IO.Path.GetFileNameWithoutExtension(meta), MetaData = meta }); break;
             case "send": Find(a[1]).SendMessage(a[2], a.Length > 3 ? line.Substring(line.IndexOf(a[2]) + a[2].Length).Trim() : "", SendMessageOptions.DontRequireReceiver); break;
             case "touch": Touch(a.Skip(1).Select(F).ToArray()); break;
             case "release": Release(); break;

@@ -130,28 +130,42 @@ public class ARVideoTests
     }
 
     [Fact]
-    public void CloudVideoFoundOnceInitedAndLostWhenTheCameraStandsStill()
+    public void CloudResultPlaysItsVideoLostWhenTheCameraStandsStillAndFoundAgain()
     {
         run = new HostRun("CloudVideo");
         CloudPlayVideo cloud = Host.Find("CloudTarget").GetComponent<CloudPlayVideo>();
         Do("frames 3;send CloudTarget FoundTarget");
-        Assert.False(cloud.isFound);
-        Assert.False(Drawn("CloudTarget/Icon"));   // FirstFrameReady hid it
         TargetFinder finder = TrackerManager.Instance.GetTracker<ObjectTracker>().TargetFinder;
-        Do("send CloudTarget Init a.mp4;send CloudTarget Init b.mp4;wait 0.6");
+        Assert.False(cloud.isFound || Drawn("CloudTarget/Video") || Drawn("CloudTarget/Video/Icon"));
+        Assert.False(Drawn("CloudTarget/Icon"));   // FirstFrameReady hid it
+        Assert.True(finder.IsRequesting);
+        Do("cloud CloudRecognition a.mp4;cloud CloudRecognition b.mp4;move ARCamera 0 0 -9;wait 0.6");
         Assert.True(cloud.isFound && Drawn("CloudTarget/Video") && !Drawn("CloudTarget"));
-        Assert.Equal("a.mp4", Player("CloudTarget/Video").Filename);
+        Assert.Equal("a.mp4", Player("CloudTarget/Video").Filename);   // recognition stopped at the first
         Assert.Equal(State.PLAYING, StateOf("CloudTarget/Video"));
-        Do("move ARCamera 0 0 -9;wait 2.5");
+        Assert.False(finder.IsRequesting);
+        Do("wait 2.5");
         Assert.Contains(MediaPlayerEvent.EventType.FinishedPlaying, cloud.media.FiredEvents);
         Assert.Equal(0f, cloud.media.CurrentTime);   // rewound
         Assert.False(cloud.isFound || cloud.isInit || Drawn("CloudTarget/Video"));
         Assert.Equal(0, cloud.cloud.curType);
         Assert.Null(Player("CloudTarget/Video").Filename);
         Assert.True(finder.IsRequesting);
-        Do("send CloudTarget Init c.mp4");
-        Assert.True(cloud.isFound);
-        Assert.False(finder.IsRequesting);
+        Do("cloud CloudRecognition c.mp4;move ARCamera 0 0 -8;wait 0.6");
+        Assert.True(cloud.isFound && Drawn("CloudTarget/Video"));
+        Assert.Equal("c.mp4", Player("CloudTarget/Video").Filename);
+        Assert.Equal(State.PLAYING, StateOf("CloudTarget/Video"));
+    }
+
+    [Fact]
+    public void CloudResultWithoutMetadataPlaysNothing()
+    {
+        run = new HostRun("CloudVideo");
+        CloudPlayVideo cloud = Host.Find("CloudTarget").GetComponent<CloudPlayVideo>();
+        Do("frames 3;cloud CloudRecognition;move ARCamera 0 0 -9;wait 0.6");
+        Assert.False(cloud.isFound || cloud.isInit || Drawn("CloudTarget/Video"));
+        Assert.Equal(0, cloud.cloud.curType);
+        Assert.True(TrackerManager.Instance.GetTracker<ObjectTracker>().TargetFinder.IsRequesting);
     }
 
     [Fact]

@@ -46,8 +46,7 @@ public static partial class Scenes
     {
         GameObject cam = Obj("ARCamera", typeof(Camera), typeof(VuforiaBehaviour), typeof(CloudCameraCleaner));
         cam.transform.position = new Vector3(0, 0, -10);
-        XCloudEventHandler handler = Obj("CloudRecognition", typeof(XCloudEventHandler)).GetComponent<XCloudEventHandler>();
-        handler.curType = 2;
+        XCloudEventHandler handler = Obj("CloudRecognition", typeof(CloudRecoBehaviour), typeof(XCloudEventHandler)).GetComponent<XCloudEventHandler>();
         GameObject target = Obj("CloudTarget", typeof(MeshRenderer), typeof(MediaPlayer), typeof(ApplyToMesh), typeof(CloudPlayVideo));
         target.transform.localScale = new Vector3(2, 1, 1);
         MediaPlayer media = target.GetComponent<MediaPlayer>();
@@ -57,6 +56,8 @@ public static partial class Scenes
         CloudPlayVideo play = target.GetComponent<CloudPlayVideo>();
         play.cloud = handler;
         play.video = VideoAt("CloudTarget", "", false);
+        play.isFound = true;   // so that Start's LostTarget hides it all and starts recognition
+        handler.video = play;
         cam.GetComponent<CloudCameraCleaner>().video = play;
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for Vuforia: VuforiaBehaviour, CameraDevice, TrackableBehaviour, ITrackableEventHandler,
-// TrackerManager, ObjectTracker and its TargetFinder, written from the calls in src/. Vuforia starts when
-// its behaviour starts; the host reports what the camera sees through TrackableBehaviour.OnTrackerUpdate.
+// TrackerManager, ObjectTracker and its TargetFinder, CloudRecoBehaviour and ICloudRecoEventHandler, written
+// from the calls in src/. Vuforia starts when its behaviour starts; the host reports what the camera sees
+// through TrackableBehaviour.OnTrackerUpdate, and what the cloud finds through CloudRecoBehaviour.OnSearchResult.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -141,6 +142,34 @@ namespace Vuforia
         }
     }
 
+    public interface ICloudRecoEventHandler
+    {
+        void OnNewSearchResult(TargetFinder.TargetSearchResult targetSearchResult);
+    }
+
+    /// Cloud recognition on its object: hands each target the cloud finds to the registered handlers.
+    public class CloudRecoBehaviour : MonoBehaviour
+    {
+        List<ICloudRecoEventHandler> handlers = new List<ICloudRecoEventHandler>();
+
+        public void RegisterEventHandler(ICloudRecoEventHandler handler)
+        {
+            if (!handlers.Contains(handler)) handlers.Add(handler);
+        }
+
+        /// The cloud's answer for a target in view; only heard while the TargetFinder is requesting.
+        public void OnSearchResult(TargetFinder.TargetSearchResult result)
+        {
+            ObjectTracker tracker = TrackerManager.Instance.GetTracker<ObjectTracker>();
+            if (tracker == null || !tracker.TargetFinder.IsRequesting) return;
+            foreach (ICloudRecoEventHandler handler in handlers.ToArray())
+            {
+                try { handler.OnNewSearchResult(result); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+    }
+
     public abstract class Tracker
     {
         public bool IsActive { get; private set; }
@@ -182,6 +211,13 @@ namespace Vuforia
     /// until ClearTrackables.
     public class TargetFinder
     {
+        /// A target found in the cloud database: its name and the metadata stored with it.
+        public struct TargetSearchResult
+        {
+            public string TargetName;
+            public string MetaData;
+        }
+
         public bool IsRequesting { get; private set; }
         public readonly List<TrackableBehaviour> Trackables = new List<TrackableBehaviour>();
 
