@@ -316,6 +316,15 @@ public class AssetUpdateManager : MonoBehaviour {
 
         WWW www_main_json = new WWW(jsonServerUrl);
         yield return www_main_json;
+        //场景json请求失败, 和资源下载失败一样回调错误
+        if (www_main_json.error != null)
+        {
+            if (m_error_callback != null)
+            {
+                m_error_callback();
+            }
+            yield break;
+        }
         m_scene_json = www_main_json.text;
 
         //解析服务端的json
@@ -427,10 +436,13 @@ public class AssetUpdateManager : MonoBehaviour {
         }
         m_loaded_size += asset_info.size;
 
-        //是否有错误日志
-        if (www.error != null)
+        //是否有错误日志, 或下载的内容与场景json里的md5不符
+        if (www.error != null || CFileUtil.GetMd5(www.bytes) != asset_info.md5)
         {
             m_loading_item.Clear(); //失败的项不出队会挡住重新下载, 重新下载时重新排队
+            //本地场景json已记下全部新项, 删掉它失败的项才会重新排队
+            CFileUtil.DeleteFile(Application.persistentDataPath + "/" + m_cur_scene_name + "/" + m_cur_scene_name + "Android.json");
+            www.Dispose();
             if (m_error_callback != null)
             {
                 m_error_callback();
@@ -439,6 +451,7 @@ public class AssetUpdateManager : MonoBehaviour {
         }
 
         SaveAsset(www.bytes, asset_info);
+        www.Dispose();
 
         m_loading_item.RemoveAt(0);
 
@@ -459,6 +472,11 @@ public class AssetUpdateManager : MonoBehaviour {
     {
         WWW wwwServer = new WWW(m_sever_main_json_url);
         yield return wwwServer;
+        //请求失败时保留上次的服务器数据和存下的json
+        if (wwwServer.error != null)
+        {
+            yield break;
+        }
 
         string sever_main_json = wwwServer.text;
 

@@ -85,8 +85,8 @@ public class CFileUtil
         {
             Directory.CreateDirectory(m_directory);
         }
-        FileInfo t = new FileInfo(m_name);
-        using (var sw = t.OpenWrite())
+        FileInfo t = new FileInfo(Path.Combine(m_directory, m_name));
+        using (var sw = t.Create())
         {
             sw.Write(m_byte, 0, m_byte.Length);
         }
@@ -148,6 +148,7 @@ public class CFileUtil
             }
             else
             {
+                Debug.LogError("[WWW Error]read streaming file error!  " + www.error);
             }
             www.Dispose();
         }
@@ -286,7 +287,7 @@ public class CFileUtil
 
                 byte[] buffer = new byte[fs.Length];
                 fs.Read(buffer, 0, buffer.Length);
-                string tempfile = file.Substring(file.LastIndexOf("\\") + 1);
+                string tempfile = Path.GetFileName(file);
 
                 ZipEntry entry = new ZipEntry(tempfile);
 
@@ -397,12 +398,12 @@ public class CFileUtil
         }
         else if (cur_value < 1024 * 1024)
         {
-            return (cur_value / 1000.0f).ToString("#0.00") + "k";
+            return (cur_value / 1024.0f).ToString("#0.00") + "k";
         }
         else if (cur_value < 1024 * 1024 * 1024)
         {
-            return (cur_value / 1000000.0f).ToString("#0.00") + "m";
+            return (cur_value / (1024 * 1024.0f)).ToString("#0.00") + "m";
         }
-        return cur_value.ToString();
+        return (cur_value / (1024 * 1024 * 1024.0f)).ToString("#0.00") + "g";
     }
 }

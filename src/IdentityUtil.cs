@@ -7,6 +7,7 @@ using System;
 public class IdentityUtil {
 
     static string lastId = string.Empty;
+    static readonly object idLock = new object();
 
     /// <summary>
     /// 生成一个唯一的64位的唯一标识符.
@@ -22,8 +23,9 @@ public class IdentityUtil {
     public static int GetNewId32() {
         // Loops until the new id differs from the last one, so back-to-back calls never return the
         // same value.
-        lock (lastId) {
-            var id = lastId;
+        string id;
+        lock (idLock) {
+            id = lastId;
             while (id == lastId) {
                 //每次调用newid都保证新id不与上次的id重复
                 byte[] buffer = Guid.NewGuid().ToByteArray();
@@ -33,10 +35,10 @@ public class IdentityUtil {
             lastId = id;
         }
         
-        // int.MinValue has no positive form, so Math.Abs would throw OverflowException for it.
-        int j = int.Parse(lastId);
+        // int.MinValue has no positive form (Math.Abs would throw for it), so it becomes int.MaxValue.
+        int j = int.Parse(id);
         if (j < 0) {
-            j = Math.Abs(j);
+            j = j == int.MinValue ? int.MaxValue : Math.Abs(j);
         }
         return j;
     }

@@ -27,12 +27,12 @@ public class LogCapturer : MonoBehaviour {
     static LogCapturer instance;
 
     /// <summary>
-    /// A duplicate is destroyed, but the rest of Awake still runs on it, including the log
-    /// callback.
+    /// A duplicate is destroyed and goes no further, so it registers no log callback.
     /// </summary>
     void Awake() {
         if (instance != null) {
             Destroy(gameObject);
+            return;
         } else {
             instance = this;
             DontDestroyOnLoad(gameObject);

@@ -40,8 +40,8 @@ public class LuaAnimator : MonoBehaviour
     }
     public object[] CallMethod(string func, params object[] args)       //类似于LuaMgr的call function
     {
-        // The same four-slot array is passed on every call, so slots not filled this time keep the
-        // values from an earlier event.
+        // The same four-slot array is passed on every call; Init empties it first, so slots not
+        // filled this time are nil.
         return LuaUtil.CallMethod(moduleName, func, args);             //直接传参  不用组装成一个个gameObject                                              
     }
 
@@ -57,6 +57,7 @@ public class LuaAnimator : MonoBehaviour
             funcName = strs[1];
             isOk = true;
         }
+        System.Array.Clear(objs, 0, objs.Length);               //清掉上次事件的参数
         if (strs.Length > 2)
         {
             // objs has four slots, so more than four extra segments throw

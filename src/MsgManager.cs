@@ -300,13 +300,13 @@ public class MsgManager
         if (list != null)
         {
             // Returns are read by position: first boolean is handled, second is cut, third becomes
-            // m_ret. A non-boolean in the first two counts as false.
-            if (list[0].GetType() == typeof(Boolean))
+            // m_ret. A nil or non-boolean in the first two counts as false.
+            if (list[0] != null && list[0].GetType() == typeof(Boolean))
             {
                 cLuaReturn.m_is_handled = (Boolean)list[0];
             }
 
-            if (list.Length > 1 && list[1].GetType() == typeof(Boolean))
+            if (list.Length > 1 && list[1] != null && list[1].GetType() == typeof(Boolean))
             {
                 cLuaReturn.m_is_cut = (Boolean)list[1];
             }

@@ -52,13 +52,13 @@ public class test : MonoBehaviour {
     {
         if (cur_value < 1024) { return cur_value.ToString("#0.00") + "byte"; }
         else if (cur_value < 1024 * 1024) { 
-           return (((float)cur_value) / 1000.0f).ToString("#0.00") + "k"; }
+           return (((float)cur_value) / 1024.0f).ToString("#0.00") + "k"; }
         else if (cur_value < 1024 * 1024 * 1024)
         {
-           return (((float)cur_value) / 1000000.0f).ToString("#0.00") + "m";
+           return (((float)cur_value) / (1024 * 1024.0f)).ToString("#0.00") + "m";
         }
         else 
-        { return cur_value.ToString(); }
+        { return (((float)cur_value) / (1024 * 1024 * 1024.0f)).ToString("#0.00") + "g"; }
     }
 
 

@@ -33,6 +33,8 @@ public class FileUtilTests : IDisposable
         Assert.Equal(data, CFileUtil.LoadFileBytes(PathOf("b.bin")));
         CFileUtil.SaveFileByte(data, PathOf("sub/c.bin"), PathOf("sub"));
         Assert.Equal(data, File.ReadAllBytes(PathOf("sub/c.bin")));
+        CFileUtil.SaveFileByte(new byte[] { 9 }, "c.bin", PathOf("sub"));   // a name in the directory, over a longer file
+        Assert.Equal(new byte[] { 9 }, File.ReadAllBytes(PathOf("sub/c.bin")));
     }
 
     [Fact]
@@ -99,10 +101,10 @@ public class FileUtilTests : IDisposable
     public void SizesAreWrittenInTheirUnit()
     {
         Assert.Equal("512.00byte", CFileUtil.LongValueToString(512));
-        Assert.Equal("2.05k", CFileUtil.LongValueToString(2048));
-        Assert.Equal("3.15m", CFileUtil.LongValueToString(3 * 1024 * 1024));
-        Assert.Equal("5368709120", CFileUtil.LongValueToString(5L * 1024 * 1024 * 1024));
-        Assert.Equal("2.05k", test.LongValueToString(2048));
+        Assert.Equal("2.00k", CFileUtil.LongValueToString(2048));
+        Assert.Equal("3.00m", CFileUtil.LongValueToString(3 * 1024 * 1024));
+        Assert.Equal("5.00g", CFileUtil.LongValueToString(5L * 1024 * 1024 * 1024));
+        Assert.Equal("2.00k", test.LongValueToString(2048));
     }
 
     [Fact]

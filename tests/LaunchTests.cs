@@ -18,6 +18,7 @@ public class LaunchTests : IDisposable
     static readonly string Root = FindRoot();
     HttpListener server;
     readonly List<string> asked = new List<string>();
+    readonly Dictionary<string, byte[]> served = new Dictionary<string, byte[]>(); // by name, in place of the folder's file; null fails
 
     public LaunchTests()
     {
@@ -42,7 +43,10 @@ public class LaunchTests : IDisposable
     {
         string file = Path.Combine(Root, c.Request.Url.AbsolutePath.TrimStart('/'));
         lock (asked) asked.Add(Path.GetFileName(file));
-        if (File.Exists(file)) c.Response.OutputStream.Write(File.ReadAllBytes(file));
+        byte[] other = null;
+        bool replaced;
+        lock (served) replaced = served.TryGetValue(Path.GetFileName(file), out other);
+        if (replaced ? other != null : File.Exists(file)) c.Response.OutputStream.Write(other ?? File.ReadAllBytes(file));
         else c.Response.StatusCode = 404;
         c.Response.Close();
     }
@@ -156,5 +160,38 @@ public class LaunchTests : IDisposable
         Assert.True(Host.Find("Loading/Tip").activeSelf);
         Assert.Equal("下载失败，准备重新下载！", Host.Find("Loading/Tip/Label").GetComponent<UILabel>().text);
         Assert.DoesNotContain("Scene3", File.ReadAllText(run.DataPath + "/MainJson/MainAndroid.json"));
+    }
+
+    [Fact]
+    public void AnAssetNotMatchingItsMd5IsRefusedAndFetchedAgainAfterTheBundle()
+    {
+        lock (served) served["Scene2_lua.zip"] = File.ReadAllBytes(Root + "/LuaDemo/LuaDemo_lua.zip"); // another scene's archive
+        HostRun run = new HostRun("Launcher");
+        run.Run("send ProjectManager GoScene {\"sceneName\":\"Scene2\"}", "wait 3");
+        Assert.Equal("LoadingIOS", SceneManager.GetActiveScene().name);
+        Assert.True(Host.Find("Loading/Tip").activeSelf);
+        Assert.False(Directory.Exists(run.DataPath + "/uLua/Lua/Scene2_lua"));
+        Assert.True(AskedAssets().Count(f => f == "Scene2_lua.zip") >= 2);
+        lock (served) served.Clear();
+        run.Run("wait 3");
+        Assert.Equal("Scene2", SceneManager.GetActiveScene().name);
+        Assert.Contains("scene2.Refresh", File.ReadAllText(run.DataPath + "/uLua/Lua/Scene2_lua/scene2.lua"));
+    }
+
+    [Fact]
+    public void FailedServerJsonsKeepTheServerDataAndTheSceneJsonIsAskedAgain()
+    {
+        HostRun run = new HostRun("Launcher");
+        run.Run("wait 1");
+        lock (served) { served["model"] = null; served["Scene2.json"] = null; }
+        run.Run("wait 61", "send ProjectManager GoScene {\"sceneName\":\"Scene2\"}", "wait 2"); // the main json's refresh at 60 s fails
+        lock (asked) Assert.Equal(2, asked.Count(f => f == "model"));
+        Assert.Contains("Scene2", File.ReadAllText(run.DataPath + "/MainJson/MainServerJsonAndroid.json"));
+        Assert.Equal("LoadingIOS", SceneManager.GetActiveScene().name);
+        Assert.True(Host.Find("Loading/Tip").activeSelf);
+        lock (asked) Assert.True(asked.Count(f => f == "Scene2.json") >= 2);
+        lock (served) served.Clear();
+        run.Run("wait 2");
+        Assert.Equal("Scene2", SceneManager.GetActiveScene().name);
     }
 }

@@ -34,10 +34,12 @@ public class LuaDemoTests
             "function M.Refresh() M.n = M.n + 1 print('refresh #' .. M.n) end " +
             "function M.AnimatorCallBack(a, b, c) print('event', a, b, c) end return M");
         string text = run.Run("frames 1", "click UI/RefreshBtn", "click UI/RefreshBtn",
-            "anim Mascot DoAnimation luademo/AnimatorCallBack/aa/bb", "anim Mascot DoAnimation luademo");
+            "anim Mascot DoAnimation luademo/AnimatorCallBack/aa/bb", "anim Mascot DoAnimation luademo/AnimatorCallBack/cc",
+            "anim Mascot DoAnimation luademo");
         Assert.Contains("[log] refresh #1", text);
         Assert.Contains("[log] refresh #2", text);
         Assert.Contains("[log] event\taa\tbb\tnil", text);
+        Assert.Contains("[log] event\tcc\tnil\tnil", text);
         Assert.Contains("[error] 调用lua动画事件错误", text);
     }
 
@@ -69,6 +71,18 @@ public class LuaDemoTests
         Hashtable who = new Hashtable { { "who", "me" } };
         Assert.False(MsgManager.Broadcast("Ping", who));
         Assert.Equal("[log] A\tme\n[log] B\tme\n", run.Run().Replace("\r", ""));
+    }
+
+    [Fact]
+    public void NilReturnsCountAsFalseAndLaterHandlersStillRun()
+    {
+        HostRun run = Bus();
+        MsgManager.AddListener("Ping", Fn("function() return false, nil end"));
+        MsgManager.AddListener("Ping", Fn("B"));
+        MsgManager.AddListener("Stop", Fn("function() return nil, true end"));
+        Assert.False(MsgManager.Broadcast("Ping"));
+        Assert.Contains("[log] B", run.Run());
+        Assert.True(MsgManager.Broadcast("Stop"));
     }
 
     [Fact]
