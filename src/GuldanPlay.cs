@@ -89,7 +89,7 @@ public class GuldanPlay : MonoBehaviour,IRefresh,ISound {
 				polyEffect.GetComponent<AudioSource>().enabled = true;
 
 			if(spiritSiphonEffect.activeSelf)
-				polyEffect.GetComponent<AudioSource>().enabled = true;
+				spiritSiphonEffect.GetComponent<AudioSource>().enabled = true;
 
 		}
 		else
@@ -101,7 +101,7 @@ public class GuldanPlay : MonoBehaviour,IRefresh,ISound {
 				polyEffect.GetComponent<AudioSource>().enabled = false;
 
 			if(spiritSiphonEffect.activeSelf)
-				polyEffect.GetComponent<AudioSource>().enabled = false;
+				spiritSiphonEffect.GetComponent<AudioSource>().enabled = false;
 		}
 
 		if(Input.GetKeyDown(KeyCode.Space))
@@ -173,6 +173,8 @@ public class GuldanPlay : MonoBehaviour,IRefresh,ISound {
 		{
 			if(GameObject.Find("AngerEffect") != null)
 				Destroy(GameObject.Find("AngerEffect"));
+			// The shake belongs to the effect, so it goes with it.
+			CancelInvoke("CameraShake");
 		}
 	}
 
@@ -243,13 +245,14 @@ public class GuldanPlay : MonoBehaviour,IRefresh,ISound {
 	{
 		Debug.LogError("Guldan Anger");
 
-		// Stopping first restarts the sound and the precast clip from the beginning on repeated
-		// taps.
+		// Stopping first restarts the sound, the precast clip and the anger effect from the
+		// beginning on repeated taps.
 		guldanAudio.Stop();
 		guldanAnim.Stop();
 		guldanAnim.Play("precast");
 		guldanAudio.Play();
 
+		AngerEffectSwitch(false);
 		AngerEffectSwitch(true);
 		spiritSiphonEffect.SetActive(false);
 
@@ -288,6 +291,7 @@ public class GuldanPlay : MonoBehaviour,IRefresh,ISound {
 	{
 		if(GameObject.Find("AngerEffect") != null)
 			Destroy(GameObject.Find("AngerEffect"));
+		CancelInvoke("CameraShake");
 		
 		spiritSiphonEffect.SetActive(false);
 

@@ -100,4 +100,22 @@ public class FindPolymorphTests
         Assert.True(Audio("Main Camera").isPlaying);
         Assert.True(Audio("Guldan").enabled);
     }
+
+    [Fact]
+    public void MuteReachesTheSiphonAndAnAngerCutShortOrTappedAgainLeavesNothingBehind()
+    {
+        HostRun run = Load();
+        run.Run("key Space", "frames 2");
+        Assert.False(Audio("SpiritSiphonEffect").enabled);
+        run.Run("key Space", "frames 2");
+        Assert.True(Audio("SpiritSiphonEffect").enabled);
+        // the sheep cast, then a refresh, end the anger before its shake is due
+        string log = run.Run(ClickGuldan, Down, "frames 1", Up, ClickBar, "wait 3");
+        Assert.Contains("Sheep come out----002", log);
+        log += run.Run("send FindSceneManager OnRefreshBtnClick", Down, "frames 1", Up, "wait 1", "send FindSceneManager OnRefreshBtnClick", "wait 2");
+        Assert.DoesNotContain("Exception", log);
+        run.Run(Down, "frames 1", Up, "wait 1", Down, "frames 1", Up, "wait 4");
+        Assert.Equal("castoff", Playing());
+        Assert.False(Active("AngerEffect"));
+    }
 }

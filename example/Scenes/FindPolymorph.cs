@@ -1,7 +1,8 @@
 // The polymorph spell: Guldan (Animation Idle/precast/castoff, AudioSource, collider) at the origin, seen by
-// GuldanCam from (0, 1, -10), so a mouse press at the screen's centre (640, 360) hits him; the siphon effect;
-// the cast bar (the sheep icon MagicCastBar and the MagicCastTime label) under UI Root; the polymorph
-// effect; the Sheep (AnimalStatus); camTexture; the main camera's music; FindSceneManager with ShowButtons.
+// GuldanCam from (0, 1, -10), so a mouse press at the screen's centre (640, 360) hits him; the siphon effect
+// and its sound; the cast bar (the sheep icon MagicCastBar and the MagicCastTime label) under UI Root; the
+// polymorph effect; the Sheep (AnimalStatus); camTexture; the main camera's music; FindSceneManager with
+// ShowButtons.
 using UnityEngine;
 
 public static partial class Scenes
@@ -31,7 +32,7 @@ public static partial class Scenes
         AudioSource anger = Resources.Load<GameObject>("Prefabs/PolymorphPrefabs/AngerEffect").GetComponent<AudioSource>();
         anger.playOnAwake = false; anger.clip = new AudioClip("anger_shake", 1);
 
-        Obj("SpiritSiphonEffect", typeof(ParticleRenderer));
+        Obj("SpiritSiphonEffect", typeof(ParticleRenderer), typeof(AudioSource)).GetComponent<AudioSource>().clip = new AudioClip("siphon", 2);
         Obj("UI Root/MagicCastBkg/MagicCastTime", typeof(UILabel));
         Obj("UI Root/MagicCastBkg/MagicCastBar", typeof(UISprite)).GetComponent<UISprite>().spriteName = "sheep";
         // added before their clips are set, so that only a later enable plays them
