@@ -108,10 +108,11 @@ public class ZhuChuangCam : MonoBehaviour
         InstallGestureRecognizers();
 
         Vector3 angles = transform.eulerAngles;
-        // Ideal and live values are seeded together so the first Apply() does not jump.
+        // Ideal and live values are seeded together so the first Apply() does not jump. eulerAngles
+        // gives x in 0..360, so a slight upward tilt of 350 is taken as -10.
         distance = IdealDistance = initialDistance;
         yaw = IdealYaw = angles.y;
-        pitch = IdealPitch = angles.x;
+        pitch = IdealPitch = angles.x > 180 ? angles.x - 360 : angles.x;
 
         // Keeps physics from rotating the body against the rotation set in Apply().
         if (GetComponent<Rigidbody>())
@@ -172,10 +173,11 @@ public class ZhuChuangCam : MonoBehaviour
         panOffset = idealPanOffset;
 
         // Apply Tilt and Pan
-        transform.rotation = Quaternion.Euler(0, yaw, pitch);
+        transform.rotation = Quaternion.Euler(pitch, yaw, 0);
 
         Vector3 v3 = target.position + panOffset;
         Vector3 v3Dis = v3 - distance * transform.forward;
+        transform.position = v3Dis;
     }
 
     private bool OnlyRotateWhenDragStartsOnObject = false;

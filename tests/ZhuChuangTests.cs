@@ -87,12 +87,21 @@ public class ZhuChuangTests
         run.Run("touch 640 360", "frames 1", "touch 704 360", "frames 1", "touch 768 320", "frames 2");
         Assert.Equal(45.72f, Cam.Yaw, 2);
         Assert.Equal(-3 - 40 / 320f * 2.54f * 45, Cam.Pitch, 2);
-        Assert.Equal(Quaternion.Euler(0, Cam.Yaw, Cam.Pitch), T("CamFather/Camera").rotation);
+        Assert.Equal(Quaternion.Euler(Cam.Pitch, Cam.Yaw, 0), T("CamFather/Camera").rotation);
+        Assert.Equal(-3 * T("CamFather/Camera").forward, T("CamFather/Camera").position);
         run.Run("touch 768 -2000", "frames 2");
         Assert.Equal(-85, Cam.Pitch);
         run.Run("touch 768 3000", "frames 2");
         Assert.Equal(-3, Cam.Pitch);
         Assert.Equal(45.72f, Cam.Yaw, 2);
+    }
+
+    [Fact]
+    public void ACameraTiltedUpStartsAtItsOwnPitch()
+    {
+        var run = new HostRun("ZhuChuang");
+        run.Run("rotate CamFather/Camera -10 0 0", "frames 2");
+        Assert.Equal(-10, Cam.Pitch, 3);
     }
 
     [Fact]
