@@ -93,6 +93,7 @@ public class EVLENORAnimatorController : MonoBehaviour
         broken = GameObject.Find("UI Root/Broken");
         broken.SetActive(false);
         yajia = GameObject.Find("UI Root/yajia");
+        yajiaPos = yajia.transform.position;
         // Selecting the snack starts the sniff, and dragging moves it toward the mascot.
         yajia.GetComponent<UIEventListener>().onSelect = Eat;
         yajia.GetComponent<UIEventListener>().onDrag = Eat1;
@@ -187,7 +188,7 @@ public class EVLENORAnimatorController : MonoBehaviour
         animatorDrink.gameObject.SetActive(false);
         anim.SetBool("tired", false);
         broken.SetActive(false);
-        // Puts the snack back where it was first tapped, as recorded in Eat.
+        // Puts the snack back where it started, as recorded in Start and again in Eat.
         yajia.transform.position = yajiaPos;
         yajia.SetActive(false);
         FX_Ball.SetActive(false);

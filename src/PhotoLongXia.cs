@@ -71,11 +71,11 @@ public class PhotoLongXia : MonoBehaviour
                     cur = Input.GetTouch(0).position;
                     if (cur.y - last.y > 0)  //h滑向左 z滑向右
                     {
-                        transform.Rotate(transform.up, rotSpeed);
+                        transform.Rotate(transform.up, rotSpeed, Space.World);
                     }
                     else if (cur.y - last.y < 0)
                     {
-                        transform.Rotate(transform.up, -rotSpeed);
+                        transform.Rotate(transform.up, -rotSpeed, Space.World);
                     }
                     last = cur;
 
@@ -85,6 +85,11 @@ public class PhotoLongXia : MonoBehaviour
 
         if (Input.touchCount == 2)
         {
+            // A new pinch starts from the current distance, so its first frame does not zoom.
+            if (Input.GetTouch(1).phase == TouchPhase.Began)
+            {
+                lastDistance = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
+            }
             // Scale is held within 0.5–1.5. Outside that range it snaps back and skips zoom for
             // that frame, so one step can overshoot, for example 1.5 to 1.515 and back to 1.5.
             if (transform.localScale.x < 0.5f)

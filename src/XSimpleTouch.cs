@@ -85,11 +85,11 @@ public class XSimpleTouch : MonoBehaviour
                 cur = Input.GetTouch(0).position;
                 if (cur.x - last.x > 0)
                 {
-                    transform.Rotate(transform.up, -rotSpeed);
+                    transform.Rotate(transform.up, -rotSpeed, Space.World);
                 }
                 else if (cur.x - last.x < 0)
                 {
-                    transform.Rotate(transform.up, rotSpeed);
+                    transform.Rotate(transform.up, rotSpeed, Space.World);
                 }
                 last = cur;
             }
@@ -97,6 +97,11 @@ public class XSimpleTouch : MonoBehaviour
         //双指控制缩放
         if (Input.touchCount == 2)
         {
+            // A new pinch starts from the current distance, so its first frame does not zoom.
+            if (Input.GetTouch(1).phase == TouchPhase.Began)
+            {
+                lastDistance = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
+            }
             // Clamps scale into 0.5..5; a clamping frame does no zoom and leaves lastDistance
             // unchanged. Only x is checked, and every write here keeps scale uniform.
             if (transform.localScale.x < 0.5)

@@ -117,6 +117,11 @@ public class ZhuChuangControl : MonoBehaviour,IRefresh,ISound
         //缩放操作
         if (Input.touchCount == 2)
         {
+            //第二根手指刚按下时，以当前双指间距离为起点
+            if (Input.GetTouch(1).phase == TouchPhase.Began)
+            {
+                lastDistance = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
+            }
             //获取模型缩放比例，超过最大值或者小于最小值，执行停止缩放操作
             if (transform.localScale.x < 1)
             {

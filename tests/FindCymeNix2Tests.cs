@@ -120,7 +120,7 @@ public class FindCymeNix2Tests
         run.Run("touch 150 600", "frames 1", "release", "frames 1");
         Assert.Equal(landed, player.eulerAngles.y, 2);
         Assert.Equal(Vector3.zero, player.position);
-        run.Run("touch 600 360 680 360", "frames 1", "touch 560 360 720 360", "frames 1", "touch 600 360 680 360", "frames 1");
+        run.Run("touch 600 360 680 360", "frames 1", "touch 560 360 720 360", "frames 1", "touch 500 360 780 360", "frames 1", "touch 600 360 680 360", "frames 1");
         Assert.Equal(1.05f, player.localScale.x, 3);
         player.localScale = Vector3.one * 6;
         run.Run("touch 500 360 780 360", "frames 1");
@@ -128,6 +128,14 @@ public class FindCymeNix2Tests
         player.localScale = Vector3.one * 0.4f;
         run.Run("touch 600 360 680 360", "frames 1");
         Assert.Equal(Vector3.one * 0.5f, player.localScale);
+    }
+
+    [Fact]
+    public void ATiltedMascotTurnsAboutItsOwnUp()
+    {
+        var run = new HostRun("FindCymeNix2");
+        run.Run("rotate Player 30 0 0", "touch 100 600", "frames 1", "touch 200 600", "frames 1", "release", "frames 1");
+        Assert.Equal(Quaternion.Euler(30, 0, 0) * Quaternion.AngleAxis(-18, Vector3.up), Host.Find("Player").transform.rotation);
     }
 
     [Fact]

@@ -121,7 +121,7 @@ public class LongXiaTests
         Assert.Equal(3, One.eulerAngles.y, 3);
         Assert.True(On("LongXiaOne"));
         run.Run("touch 600 450", "frames 1", "touch 500 360 700 360", "frames 1", "touch 480 360 720 360", "frames 1", "release", "frames 1");
-        Assert.Equal(1.03f, One.localScale.x, 3);
+        Assert.Equal(1.015f, One.localScale.x, 3);
         run.Run("touch 765 360", "frames 1", "release", "frames 1");
         Assert.True(On("LongXiaTwo") && !On("LongXiaOne"));
         Assert.Equal("regular (Instance)", Mat("LongXiaOne/longxiaTex1"));
@@ -137,8 +137,8 @@ public class LongXiaTests
     }
 
     [Theory]
-    [InlineData(1.49f, 20, "1.505 1.5 1.515")]
-    [InlineData(0.52f, -20, "0.535 0.52 0.505 0.49 0.5 0.485")]
+    [InlineData(1.49f, 20, "1.49 1.505 1.5 1.515")]
+    [InlineData(0.52f, -20, "0.52 0.505 0.49 0.5 0.485")]
     public void ZoomStopsAtItsBounds(float start, int step, string scales)
     {
         var run = OneSelected();

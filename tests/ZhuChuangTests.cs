@@ -68,8 +68,8 @@ public class ZhuChuangTests
     {
         var run = new HostRun("ZhuChuang");
         run.Run("frames 2");
-        Pinch(run, 3, 4);   // the first frame counts as spreading from no gap
-        Assert.Equal(1.25f, Scale, 3);
+        Pinch(run, 3, 4);   // the first frame only takes the gap
+        Assert.Equal(1.2f, Scale, 3);
         Pinch(run, 3, 60);
         Assert.Equal(3, Scale);
         run.Run("release", "frames 1");
