@@ -249,13 +249,14 @@ public class ButtonHandler : MonoBehaviour
         t.Apply();
         //然后将这些纹理数据，成一个png图片文件
         byte[] byt = t.EncodeToPNG();
+        Destroy(t);
         filePath.text = Screen.width.ToString() + "========" + Screen.height.ToString();
         //图片保存的路径
         if (!Directory.Exists(Application.persistentDataPath + "/shexiang"))
         {
             Directory.CreateDirectory(Application.persistentDataPath + "/shexiang");
         }
-        string fileName = Time.time.ToString() + ".jpg";
+        string fileName = Time.time.ToString() + ".png";
         File.WriteAllBytes(Application.persistentDataPath + "/shexiang/" + fileName, byt);
         if (state == State.Movie)
         {

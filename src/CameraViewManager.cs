@@ -116,12 +116,13 @@ public class CameraViewManager : MonoBehaviour
         texture.ReadPixels(new Rect(0, 0, (int)Screen.width, (int)Screen.height), 0, 0, false);
         texture.Apply();
         byte[] byt = texture.EncodeToPNG();
+        Destroy(texture);
         if (!System.IO.Directory.Exists(Application.persistentDataPath + "/PhotoImage"))
         {
             System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/PhotoImage");
         }
         // Time.time is the same within a frame, so two captures in one frame write the same file.
-        System.IO.File.WriteAllBytes(Application.persistentDataPath + "/PhotoImage/" + Time.time + ".jpg", byt);
+        System.IO.File.WriteAllBytes(Application.persistentDataPath + "/PhotoImage/" + Time.time + ".png", byt);
         cameraTexture.Play();
         isScreenshot = false;
     }

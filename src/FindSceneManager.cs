@@ -101,7 +101,8 @@ public class FindSceneManager : MonoBehaviour {
         // reads.
         Debug.Log("进入OnPhotoBtnClick");
         state = State.Photo;
-        ShowButtons.Instance.camTexture.Pause();
+        if (null != ShowButtons.Instance.camTexture)
+            ShowButtons.Instance.camTexture.Pause();
         StartCoroutine(SaveImage(() =>
         {
             //图片路径
@@ -132,6 +133,7 @@ public class FindSceneManager : MonoBehaviour {
         t.Apply();
 
         byte[] byt = t.EncodeToPNG();
+        Destroy(t);
 
         //判断文件夹是否存在
         if (!Directory.Exists(Application.persistentDataPath + "/shexiang"))
@@ -141,7 +143,7 @@ public class FindSceneManager : MonoBehaviour {
 
         // A timestamp to the second plus a new id, so two captures within the same second still
         // get distinct files.
-        string fileName = string.Format("{0}{1}.jpg", DateTime.Now.ToString("yyyyMMddHHmmss"), IdentityUtil.GetNewId32());
+        string fileName = string.Format("{0}{1}.png", DateTime.Now.ToString("yyyyMMddHHmmss"), IdentityUtil.GetNewId32());
         File.WriteAllBytes(Application.persistentDataPath + "/shexiang/" + fileName, byt);
 
         // With state None the file is still written but neither name field is updated.
@@ -155,7 +157,8 @@ public class FindSceneManager : MonoBehaviour {
         }
 
         //调用完成恢复摄像头
-        ShowButtons.Instance.camTexture.Play();
+        if (null != ShowButtons.Instance.camTexture)
+            ShowButtons.Instance.camTexture.Play();
 
 
         if (cb != null) cb();
@@ -230,6 +233,7 @@ public class FindSceneManager : MonoBehaviour {
         {
             // Recordings of 4 seconds or less are dropped: no cover is saved and showMovie is
             // never called. For example 5 passes, 4 does not.
+            state = State.Movie;
             StartCoroutine(SaveImage(() =>
             {
                 // Takes the highest id after an ascending sort; at least one local video must
@@ -276,11 +280,9 @@ public class FindSceneManager : MonoBehaviour {
 
     private void StopRecordMovie()
     {
-        ShareREC.StopRecorder();
-        isMovieing = false;
-        // No length check on this path. The cover is captured after stopping, and state is still
-        // Movie, so its name goes to movieImageFileName.
-        StartCoroutine(SaveImage(() =>
+        // No length check on this path. The cover is captured once ShareREC reports the file
+        // written, with state Movie, so its name goes to movieImageFileName.
+        ShareREC.OnRecorderStoppedHandler = () => { state = State.Movie; StartCoroutine(SaveImage(() =>
         {
             long[] movieFileIds = ShareREC.ListLocalVideos();
             Array.Sort(movieFileIds);
@@ -291,7 +293,9 @@ public class FindSceneManager : MonoBehaviour {
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             jo.Call("showMovie", movieImagePath, movieFilePath);
-        }));
+        })); };
+        ShareREC.StopRecorder();
+        isMovieing = false;
     }
 
     //模型原始大小

@@ -158,7 +158,8 @@ public class PlaySceneManager : MonoBehaviour
         // state must be Photo so SaveImage stores the name in imageFileName, which the callback
         // reads. The camera texture stays paused until SaveImage resumes it.
         state = State.Photo;
-        ShowButtons.Instance.camTexture.Pause();
+        if (null != ShowButtons.Instance.camTexture)
+            ShowButtons.Instance.camTexture.Pause();
 
         StartCoroutine(SaveImage(() =>
         {
@@ -189,6 +190,7 @@ public class PlaySceneManager : MonoBehaviour
         t.Apply();
 
         byte[] byt = t.EncodeToPNG();
+        Destroy(t);
 
         //判断文件夹是否存在
         if (!Directory.Exists(Application.persistentDataPath + "/shexiang"))
@@ -198,7 +200,7 @@ public class PlaySceneManager : MonoBehaviour
 
         // A timestamp to the second plus a new id, so two captures within the same second still
         // get distinct files.
-        string fileName = string.Format("{0}{1}.jpg", DateTime.Now.ToString("yyyyMMddHHmmss"), IdentityUtil.GetNewId32());
+        string fileName = string.Format("{0}{1}.png", DateTime.Now.ToString("yyyyMMddHHmmss"), IdentityUtil.GetNewId32());
         File.WriteAllBytes(Application.persistentDataPath + "/shexiang/" + fileName, byt);
 
         // With state None the file is still written but neither name field is updated.
@@ -212,7 +214,8 @@ public class PlaySceneManager : MonoBehaviour
         }
 
         //调用完成恢复摄像头
-        ShowButtons.Instance.camTexture.Play();
+        if (null != ShowButtons.Instance.camTexture)
+            ShowButtons.Instance.camTexture.Play();
 
         if (cb != null) cb();
     }
@@ -267,6 +270,7 @@ public class PlaySceneManager : MonoBehaviour
         //时间大于4秒
         if (sec > 4)
         {
+            state = State.Movie;
             StartCoroutine(SaveImage(() =>
             {
                 // Takes the highest id after an ascending sort; at least one local video must
@@ -310,11 +314,9 @@ public class PlaySceneManager : MonoBehaviour
     /// </summary>
     private void StopRecordMovie()
     {
-        ShareREC.StopRecorder();
-        isMovieing = false;
-        // No length check on this path. The cover is captured after stopping, and state is still
-        // Movie, so its name goes to movieImageFileName.
-        StartCoroutine(SaveImage(() =>
+        // No length check on this path. The cover is captured once ShareREC reports the file
+        // written, with state Movie, so its name goes to movieImageFileName.
+        ShareREC.OnRecorderStoppedHandler = () => { state = State.Movie; StartCoroutine(SaveImage(() =>
         {
             long[] movieFileIds = ShareREC.ListLocalVideos();
             Array.Sort(movieFileIds);
@@ -325,6 +327,8 @@ public class PlaySceneManager : MonoBehaviour
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             jo.Call("showMovie", movieImagePath, movieFilePath);
-        }));
+        })); };
+        ShareREC.StopRecorder();
+        isMovieing = false;
     }
 }

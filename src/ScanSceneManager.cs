@@ -86,7 +86,7 @@ public class ScanSceneManager : MonoBehaviour {
 
     /// <summary>
     /// Reads the screen only after WaitForEndOfFrame, when the frame is fully rendered. The data is
-    /// PNG even though the name ends in .jpg. The name is a timestamp plus a non-negative id, e.g.
+    /// PNG, named .png. The name is a timestamp plus a non-negative id, e.g.
     /// 20240101120000 followed by 123456789.
     /// </summary>
     private IEnumerator SaveImage(Action cb = null) {
@@ -97,11 +97,12 @@ public class ScanSceneManager : MonoBehaviour {
         t.Apply();
 
         byte[] byt = t.EncodeToPNG();
+        Destroy(t);
         if (!Directory.Exists(Application.persistentDataPath + "/shexiang")) {
             Directory.CreateDirectory(Application.persistentDataPath + "/shexiang");
         }
 
-        string fileName = string.Format("{0}{1}.jpg", DateTime.Now.ToString("yyyyMMddHHmmss"), IdentityUtil.GetNewId32());
+        string fileName = string.Format("{0}{1}.png", DateTime.Now.ToString("yyyyMMddHHmmss"), IdentityUtil.GetNewId32());
         File.WriteAllBytes(Application.persistentDataPath + "/shexiang/" + fileName, byt);
         // state decides which field gets the name, so set it before starting. With State.None the
         // file is written but not recorded.
@@ -193,6 +194,7 @@ public class ScanSceneManager : MonoBehaviour {
     {
         if (sec > 4)
         {
+            state = State.Movie;
             StartCoroutine(SaveImage(() =>
             {
                 long[] videos = ShareREC.ListLocalVideos();
@@ -234,12 +236,11 @@ public class ScanSceneManager : MonoBehaviour {
 
 
     /// <summary>
-    /// Sends the last recording to the host on every stop, with no minimum length check.
+    /// Sends the last recording to the host on every stop, with no minimum length check, once
+    /// ShareREC reports its file written.
     /// </summary>
     private void StopRecordMovie() {
-        ShareREC.StopRecorder();
-        isMovieing = false;
-        StartCoroutine(SaveImage(() => {
+        ShareREC.OnRecorderStoppedHandler = () => { state = State.Movie; StartCoroutine(SaveImage(() => {
             long[] videos = ShareREC.ListLocalVideos();
             Array.Sort(videos);
             var cuttimestamp = videos[videos.Length - 1];
@@ -249,7 +250,9 @@ public class ScanSceneManager : MonoBehaviour {
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             jo.Call("showMovie", imgPath, movieFilePath);
-        }));
+        })); };
+        ShareREC.StopRecorder();
+        isMovieing = false;
     }
 
     void Start() {

@@ -98,7 +98,7 @@ public class ShowButtons : MonoBehaviour
         // Camera switching is always off in the editor.
         if (Application.isEditor)
             return false;//PC环境
-        return frontWebcamTexture.deviceName != string.Empty;//确保该手机有前置摄像头硬件
+        return frontWebcamTexture != null && frontWebcamTexture.deviceName != string.Empty;//确保该手机有前置摄像头硬件
     }
    
     /// <summary>

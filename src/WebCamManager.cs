@@ -101,20 +101,24 @@ public class WebCamManager : MonoBehaviour
 
             camTexture = rearWebcamTexture;
             camTexture.Play();
+            //恢复后置画面的位置和翻转
+            planeGo.transform.localEulerAngles = planeRearLocalEulerAngles;
+            planeGo.transform.localScale = planeRearLocalScale;
+            isFrontActive = false;
             Debug.Log("frontCamName=======" + frontCamName);
             Debug.Log("rearCamName=======" + rearCamName);
         }
     }
 
     /// <summary>
-    /// In the editor this is always false. On a device it needs CallCamera to have made the
-    /// textures, or it throws.
+    /// In the editor this is always false. On a device it is false too until CallCamera has made the
+    /// textures.
     /// </summary>
     public bool HasFrontCamera() {
         if (Application.isEditor) {
             return false;
         }
-        return frontWebcamTexture.deviceName != string.Empty;
+        return frontWebcamTexture != null && frontWebcamTexture.deviceName != string.Empty;
     }
 
     /// <summary>

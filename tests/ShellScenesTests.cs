@@ -97,8 +97,48 @@ public class ShellScenesTests
         string photo = Arg(run.Run("send PlaySceneManager OnPhotoBtnClick", "frames 2"), "showImage");
         string cover = Arg(run.Run("send PlaySceneManager OnMovieBtnClick", "frames 2", "send PlaySceneManager OnMovieBtnClick", "frames 2"), "showMovie");
         Assert.NotEqual(photo, cover);
-        Assert.All(new[] { photo, cover }, p => Assert.Matches(@"^\d{15,}\.jpg$", Path.GetFileName(p)));
+        Assert.All(new[] { photo, cover }, p => Assert.Matches(@"^\d{15,}\.png$", Path.GetFileName(p)));
         Assert.Equal(2, Directory.GetFiles(Path.Combine(run.DataPath, "shexiang")).Length);
+    }
+
+    /// A photo taken while recording keeps its own file; the movie's cover is a file of its own.
+    static void CoverIsItsOwn(string text)
+    {
+        Assert.True(File.Exists(Arg(text, "showMovie")));
+        Assert.NotEqual(Arg(text, "showImage"), Arg(text, "showMovie"));
+    }
+
+    [Fact]
+    public void ScanStopsWaitForTheVideoKeepTheCoverAndFreeTheCaptures()
+    {
+        var run = new HostRun("Scan");
+        run.Run("frames 2");
+        int textures = Texture2D.alive;
+        string first = run.Run("click UI/MovieBtn", "wait 1", "click UI/PhotoBtn", "frames 2", "click UI/StopMovieBtn", "frames 2");
+        CoverIsItsOwn(first);
+        string text = run.Run("send ScanSceneManager OnMovieBtnClick", "wait 1", "click UI/PhotoBtn", "frames 2", "send ScanSceneManager OnMovieBtnClick", "frames 2");
+        CoverIsItsOwn(text);
+        Assert.NotEqual(Arg(first, "showMovie"), Arg(text, "showMovie"));
+        Assert.Single(Regex.Matches(text, "showMovie"));
+        Assert.Contains(", " + Path.Combine(run.DataPath, "ShareREC", "2.mp4") + ")", text);
+        Assert.Equal(textures, Texture2D.alive);
+    }
+
+    [Theory]
+    [InlineData("Play", "PlaySceneManager")]
+    [InlineData("FindDemo", "FindSceneManager")]
+    public void StopWaitsForTheVideoKeepsTheCoverAndFreesTheCaptures(string scene, string manager)
+    {
+        var run = new HostRun(scene);
+        string m = "send " + manager + " ";
+        string early = run.Run(m + "OnChangeCameraBtnClick", m + "OnPhotoBtnClick", "frames 2");   // before the cameras are made
+        Assert.DoesNotContain("[error]", early);
+        Assert.Contains("showImage", early);
+        int textures = Texture2D.alive;
+        string text = run.Run(m + "OnMovieBtnClick", "frames 2", m + "OnPhotoBtnClick", "frames 2", m + "OnMovieBtnClick", "frames 2");
+        CoverIsItsOwn(text);
+        Assert.Contains(", " + Path.Combine(run.DataPath, "ShareREC", "1.mp4") + ")", text);
+        Assert.Equal(textures, Texture2D.alive);
     }
 
     [Fact]

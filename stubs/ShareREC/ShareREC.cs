@@ -1,6 +1,7 @@
 // Stand-in for ShareREC (cn.sharerec): the screen recorder. Each recording writes a small video file
 // under persistentDataPath/ShareREC/, named by an increasing id; written from the calls in src/.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -20,6 +21,8 @@ namespace cn.sharerec
         static DateTime startDate;
         static float startTime;
         static int startFrame;
+        /// Stopped recordings whose files are still being written: the frame they are done on, and their header.
+        static readonly Queue<KeyValuePair<int, string>> finishing = new Queue<KeyValuePair<int, string>>();
 
         public static string VideoFolder { get { return Path.Combine(Application.persistentDataPath, "ShareREC"); } }
         public static bool IsRecording { get { return recording; } }
@@ -31,8 +34,15 @@ namespace cn.sharerec
             {
                 recording = false;
                 OnRecorderStoppedHandler = null;
+                finishing.Clear();
             }
             instance = this;
+        }
+
+        /// Finishes the files of the stopped recordings that are done by this frame.
+        void Update()
+        {
+            while (finishing.Count > 0 && finishing.Peek().Key <= Time.frameCount) Save(finishing.Dequeue().Value);
         }
 
         /// The recorder works once its component is in the scene with an app key.
@@ -55,7 +65,8 @@ namespace cn.sharerec
             Debug.Log("ShareREC: recording started");
         }
 
-        /// Ends the recording: writes its file and calls OnRecorderStoppedHandler.
+        /// Ends the recording. As on the phone, the file is finished after the call returns: the
+        /// stand-in writes it two frames later, then calls OnRecorderStoppedHandler.
         public static void StopRecorder()
         {
             if (!recording)
@@ -64,14 +75,19 @@ namespace cn.sharerec
                 return;
             }
             recording = false;
+            string header = string.Format(CultureInfo.InvariantCulture,
+                "started: {0:yyyy-MM-dd HH:mm:ss}\nstopped: {1:yyyy-MM-dd HH:mm:ss}\nseconds: {2:0.###}\nframes: {3}\nsize: {4}x{5}\n",
+                startDate, DateTime.Now, Time.unscaledTime - startTime, Time.frameCount - startFrame, Screen.width, Screen.height);
+            finishing.Enqueue(new KeyValuePair<int, string>(Time.frameCount + 2, header));
+        }
+
+        static void Save(string header)
+        {
             long[] ids = ListLocalVideos();
             long id = ids.Length > 0 ? ids.Max() + 1 : 1;
             string path = Path.Combine(VideoFolder, id + ".mp4");
-            string header = string.Format(CultureInfo.InvariantCulture,
-                "ShareREC video\nid: {0}\nstarted: {1:yyyy-MM-dd HH:mm:ss}\nstopped: {2:yyyy-MM-dd HH:mm:ss}\nseconds: {3:0.###}\nframes: {4}\nsize: {5}x{6}\n",
-                id, startDate, DateTime.Now, Time.unscaledTime - startTime, Time.frameCount - startFrame, Screen.width, Screen.height);
             Directory.CreateDirectory(VideoFolder);
-            File.WriteAllText(path, header);
+            File.WriteAllText(path, "ShareREC video\nid: " + id + "\n" + header);
             Debug.Log("ShareREC: recording " + id + " saved to " + path);
             if (OnRecorderStoppedHandler != null) OnRecorderStoppedHandler();
         }

@@ -255,7 +255,7 @@ namespace UnityEngine
                 foreach (Transform t in tree) { t.gameObject.destroyed = true; objects.Remove(t.gameObject); }
             }
             else if (o is Component && !(o is Transform)) { DestroyComponent((Component)o); ((Component)o).gameObject.components.Remove((Component)o); }
-            else o.destroyed = true;
+            else { if (o is Texture2D) Texture2D.alive--; o.destroyed = true; }
         }
         static void DestroyComponent(Component c)
         {

@@ -105,13 +105,17 @@ namespace UnityEngine
     {
         byte[] pixels;
         public TextureFormat format { get; private set; }
+        /// How many Texture2Ds are made and not destroyed: what the phone's texture memory holds.
+        public static int alive;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             w = width; h = height; this.format = format;
             pixels = new byte[width * height * 4];
+            alive++;
         }
+        internal override void OnCloned() { alive++; }
 
         /// Copies a rectangle of the screen; the stand-in screen is blank, so its pixels are opaque black.
         public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
