@@ -127,7 +127,7 @@ public class BBUIRun : BBUIBase
             return;
         }
 
-        prograss.topAnchor.absolute += 550 / count * score;//550是满时的长度
+        prograss.topAnchor.absolute += 550 * score / count;//550是满时的长度
 
     }
 

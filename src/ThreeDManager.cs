@@ -283,7 +283,7 @@ public class ThreeDManager : MonoBehaviour
     }
     public void HidCarTopAccessories()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 4; i++)
         {
             Dic_ShowCarTopAccessories[i].obj.SetActive(false);
         }
@@ -298,7 +298,7 @@ public class ThreeDManager : MonoBehaviour
     }
     public void HidCarWings()
     {
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < 3; i++)
         {
             Dic_ShowCarWings[i].obj.SetActive(false);
         }

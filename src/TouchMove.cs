@@ -34,8 +34,9 @@ public class TouchMove : MonoBehaviour {
         }
         if (flag)
         {
-            // Uses this object's forward, and Translate applies it in the player's local space.
-            player.Translate(transform.forward * Time.deltaTime * moveSpeed);
+            // Translate applies Vector3.forward in the player's local space, so the player moves
+            // along its own facing, as SimpleMove does for a touch.
+            player.Translate(Vector3.forward * Time.deltaTime * moveSpeed);
         }
     }
 }

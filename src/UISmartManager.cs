@@ -204,8 +204,11 @@ public class UISmartManager :MonoBehaviour,IRefresh
     {
         StartCoroutine(ResetCenterPosition());
         // Scale is reset at once, while position waits for the end of the frame in
-        // ResetCenterPosition.
-        ThreeDManager.Self.targetGo.transform.localScale = Vector3.one;
+        // ResetCenterPosition; without a target the menus are still reset.
+        if (ThreeDManager.Self.targetGo)
+        {
+            ThreeDManager.Self.targetGo.transform.localScale = Vector3.one;
+        }
         lnitMenu();
     }
 

@@ -87,7 +87,10 @@ public class Y_Aoudio : MonoBehaviour ,ISound
 
         efxSource.pitch = randomPitch;  //设置audioSource的音调
         efxSource.clip = clips[randomIndex];
-        efxSource.Play();
+        if (Aoundsw)
+        {
+            efxSource.Play();
+        }
     }
     //在指定位置播放音效
     public void PlaySingleAtPoint(AudioClip clip, Vector3 pos)

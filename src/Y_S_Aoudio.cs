@@ -57,7 +57,10 @@ public class Y_S_Aoudio : MonoBehaviour, ISound
         efxSource.pitch = randomPitch;
         //随机选取一个clip
         efxSource.clip = clips[randomIndex];
-        efxSource.Play();
+        if (Aoundsw)
+        {
+            efxSource.Play();
+        }
     }
 
     public void PlaySingleAtPoint(AudioClip clip, Vector3 pos)

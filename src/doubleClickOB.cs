@@ -33,6 +33,7 @@ public class doubleClickOB : MonoBehaviour
 			{
 				Dou = true;
 				douCont += 1;
+				firstClick = false;
 				ThreeDManager.Self.Click_Items(Id);
 			}
 		} 

@@ -17,6 +17,8 @@ public class knaPsankitem : UIDragDropItem
     public bool open;
     public string name;
     public bool isFullScreen;
+    // Found by its tag while the scene loads, as the tag lookup skips the object once it is hidden.
+    private GameObject video;
     
     
     void Awake()
@@ -27,6 +29,7 @@ public class knaPsankitem : UIDragDropItem
 
         }
         transform.GetComponent<UISprite>().depth = 17;
+        video = GameObject.FindGameObjectWithTag("Video");
     }
 	// Update is called once per frame
 	void Update () 
@@ -71,7 +74,7 @@ public class knaPsankitem : UIDragDropItem
             Debug.LogError("这个贴图到位了");
             if (isFullScreen)              //如果是视频
             {
-                GameObject.FindGameObjectWithTag("Video").SetActive(true);
+                video.SetActive(true);
                 
             }
                 
@@ -95,7 +98,7 @@ public class knaPsankitem : UIDragDropItem
             Debug.LogError("这个贴图到位了");
             if (isFullScreen)              //如果是视频
             {
-                GameObject.FindGameObjectWithTag("Video").SetActive(true);
+                video.SetActive(true);
                 
             }
 

@@ -29,6 +29,7 @@ public class runPlan : GoldUibase
     private int count = 0;
 
     private bool isPlay = true;
+    private bool isOver = false;
 
     // Use this for initialization
     void Start()
@@ -155,8 +156,7 @@ public class runPlan : GoldUibase
     /// </summary>
     public void CountDown()
     {
-        // fixedTime keeps falling below zero on later ticks, so gameOver runs again every second
-        // once time is out.
+        // fixedTime keeps falling below zero on later ticks; gameOver ends the game only once.
         fixedTime--;
         if (fixedTime > 0)
         {
@@ -212,9 +212,14 @@ public class runPlan : GoldUibase
                 UIManager.Self.Dic_ShowState[5].trans.DOPlayBackwards();
                 UIManager.Self.Dic_ShowState[6].trans.DOPlayForward();
                 break;
-            // A score of 100 or more pauses play and shows the mask and continue button; the game
-            // stays paused until the scene is reloaded.
+            // A score of 100 or more pauses play and shows the mask and continue button once; the
+            // game stays paused until the scene is reloaded.
             case 10:
+                if (isOver)
+                {
+                    break;
+                }
+                isOver = true;
                 UIManager.Self.Dic_ShowState[6].trans.DOPlayBackwards();
                 UIManager.Self.Dic_ShowState[7].trans.DOPlayForward();
                 Y_Aoudio.instance.PlaySingle(Y_Aoudio.instance.audioClip[6]);
@@ -247,6 +252,12 @@ public class runPlan : GoldUibase
 
     public void gameOver()
     {
+        // Runs once: LifeScore and CountDown keep calling it after the game has ended.
+        if (isOver)
+        {
+            return;
+        }
+        isOver = true;
         Y_Aoudio.instance.PlaySingle(Y_Aoudio.instance.audioClip[0]);
         StartCoroutine(DelayGameOver());
     }

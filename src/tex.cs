@@ -15,8 +15,8 @@ using UnityEngine.UI;
         void Start()
         {
             // Seconds since the Unix epoch: ticks are 100 ns, so dividing by 10,000,000 gives
-            // seconds. DateTime.Now is local time, so the result shifts by the UTC offset.
-            nowTime = (System.DateTime.Now.Ticks - System.DateTime.Parse("1970-01-01").Ticks) / 10000000;
+            // seconds. DateTime.UtcNow keeps the result free of the device's UTC offset.
+            nowTime = (System.DateTime.UtcNow.Ticks - System.DateTime.Parse("1970-01-01").Ticks) / 10000000;
             Debug.Log(nowTime.ToString());
 
             //从0秒开始每一秒调用一次方法
@@ -34,8 +34,8 @@ using UnityEngine.UI;
                 fixedTime--;
             }
 
-            // nowTime is read only once in Start, so this test gives the same result on every
-            // frame.
+            // nowTime is read again each frame, so the countdown can end while the game runs.
+            nowTime = (System.DateTime.UtcNow.Ticks - System.DateTime.Parse("1970-01-01").Ticks) / 10000000;
             if (!isOver && nowTime - startTime >= fixedTime)
             {
                 Debug.Log("倒计时结束");
@@ -66,7 +66,11 @@ using UnityEngine.UI;
             if (GUI.Button(new Rect(10, 50, 1000, 250), "Tex"))
             {
                 //开启或者关闭游戏物体
-              GameObject.Find ("longjuanfeng").SetActive(false);
+              GameObject longjuanfeng = GameObject.Find ("longjuanfeng");
+              if (longjuanfeng != null)
+              {
+                  longjuanfeng.SetActive(false);
+              }
             }
         }
 

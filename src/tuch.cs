@@ -39,9 +39,10 @@ public class tuch : MonoBehaviour
         {
             if (Input.GetMouseButton(0))
             {
-                // Dividing Mouse X by deltaTime turns the per-frame delta into a rate. Lerp at 0.5
-                // × deltaTime eases toward that rate, so the spin builds gradually.
-                currentSpeed = Mathf.Lerp(currentSpeed, Input.GetAxis("Mouse X") / Time.deltaTime, 0.5f * Time.deltaTime);
+                // Dividing Mouse X by the unscaled deltaTime turns the per-frame delta into a rate,
+                // also while time is paused. Lerp at 0.5 × deltaTime eases toward that rate, so the
+                // spin builds gradually.
+                currentSpeed = Mathf.Lerp(currentSpeed, Input.GetAxis("Mouse X") / Time.unscaledDeltaTime, 0.5f * Time.deltaTime);
             }
             else
             {
@@ -66,7 +67,7 @@ public class tuch : MonoBehaviour
             //单指旋转
             if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                currentSpeed = Mathf.Lerp(currentSpeed, Input.GetAxis("Mouse X") / Time.deltaTime, 0.5f * Time.deltaTime);
+                currentSpeed = Mathf.Lerp(currentSpeed, Input.GetAxis("Mouse X") / Time.unscaledDeltaTime, 0.5f * Time.deltaTime);
             }
             else
             {

@@ -98,12 +98,12 @@ public class zRunPlan : cymeNixUIbase
             Debug.Log("1111111111111111");
         }
 		Debug.LogError (zUIManager.Self.ContrastPostion (will));
-		// Checked every frame with no guard, so once the hard board is solved GameWillHard runs
-		// again each frame.
-		if (zUIManager.Self.ContrastPostion (will)) 
+		// isWinHard lets GameWillHard run once each time the hard board is solved.
+		if (zUIManager.Self.ContrastPostion (will)&&!isWinHard) 
 		{
             Debug.Log("2222222222222222");
             GameWillHard();
+            isWinHard=true;
         }
     }
 	void OnMouseDown()
@@ -253,6 +253,7 @@ public class zRunPlan : cymeNixUIbase
         // board is shown.
         Time.timeScale = 1;
         isWin = false;
+        isWinHard = false;
         zUIManager.Self.InitPT();
         btPlayGameEasy.gameObject.SetActive(false);
         pGameRetrun.gameObject.SetActive(false);

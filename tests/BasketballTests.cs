@@ -42,7 +42,7 @@ public class BasketballTests
         Assert.Equal("pic2_num0", Sprite("UI/Run/Main/Score2"));
         run.Run("touch 640 480", "frames 1", "release", "wait 2");
         Assert.Equal("pic2_num3", Sprite("UI/Run/Main/Score2"));
-        Assert.Equal(81, Host.Find("UI/Run/Main/prograss").GetComponent<UISprite>().height); // 550 / 20 * 3
+        Assert.Equal(82, Host.Find("UI/Run/Main/prograss").GetComponent<UISprite>().height); // 550 * 3 / 20
         run.Run("wait 8.5");
         Assert.DoesNotContain("(Clone)", run.Run("tree")); // each ball clears itself after 10 s
     }

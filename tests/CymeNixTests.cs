@@ -46,7 +46,10 @@ public class CymeNixTests
         run.Run("anim " + E + " Init");
         Assert.False(zUIManager.Self.ContrastPostionEasy(false));
         Assert.Equal("Cell8", Host.Find(E + "Cell8/l0").transform.parent.name);
+        foreach (knaPsankitem k in Host.Find(E).GetComponentsInChildren<knaPsankitem>()) k.isFullScreen = true;
+        Host.Find("Video").SetActive(false);
         Solve(run, "PlayGameEasy", 12);
+        Assert.True(Host.Find("Video").activeSelf);   // a video piece in place shows the hidden Video
         Assert.Equal(1100, Count);
         run.Run("frames 1");
         Assert.Equal(0, Time.timeScale);
@@ -105,6 +108,13 @@ public class CymeNixTests
         Assert.Equal(0, Time.timeScale);
         run.Run("wait 1.1");
         Assert.True(Shown(R + "GameRetrun"));
+        run.Run("frames 2");
+        Assert.Single(Host.Find(R + "PlayGame").GetComponent<TweenScale>().onFinished);   // the win is played once, not every frame
+        run.Run("click " + R + "GameRetrun/ChallengeLB", "frames 1");
+        Assert.False(Shown(R + "GameRetrun"));
+        Solve(run, "PlayGame", 20);
+        run.Run("frames 2");
+        Assert.True(Shown(R + "GameRetrun"));   // and once again for the next hard board
         Assert.True(treeMate.Self.ContrastPostion(false));
         Host.Find("treeMate/Cell3/3").transform.parent = Host.Find("treeMate/Cell4").transform;
         Assert.False(treeMate.Self.ContrastPostion(true));

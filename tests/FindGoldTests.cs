@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -126,9 +127,12 @@ public class FindGoldTests
         Assert.Equal(0, Y("GameState/0"));
         Assert.Equal(-536, Y("GameState/1"));
         Catcher.m_count = 100;
+        int n = AudioSource.played.Count;
         run.Run("frames 1");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Shown("mask") && Shown("contuin"));
+        run.Run("frames 5");
+        Assert.Equal(1, AudioSource.played.Skip(n).Count(c => c == "win"));
     }
 
     [Fact]
@@ -154,11 +158,14 @@ public class FindGoldTests
         var run = Play();
         Catcher.m_life = 1;
         Drop(0, -3, 0.5f);
+        int n = AudioSource.played.Count;
         run.Run("frames 6");
         Assert.Equal("0", Label("LifeConut"));
         Assert.Equal(1, Time.timeScale);
         run.Run("wait 1");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Shown("mask") && Shown("contuin"));
+        run.Run("wait 1");
+        Assert.Equal(1, AudioSource.played.Skip(n).Count(c => c == "over"));   // the game ends once
     }
 }

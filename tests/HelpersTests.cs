@@ -44,6 +44,19 @@ public class HelpersTests
     }
 
     [Fact]
+    public void TuchSpinsOnAfterAPause()
+    {
+        var run = Run();
+        run.Run("frames 1");
+        Time.timeScale = 0;
+        run.Run("mouse 453 235", "mousedown", "axis Mouse X 3", "touch 640 400", "frames 1", "touch 700 400", "frames 2");
+        Time.timeScale = 1;
+        run.Run("touch 760 400", "frames 1");
+        Assert.InRange(T("Tuch").eulerAngles.y, 350, 359.99f);
+        Assert.InRange(T("TuchTouch").eulerAngles.y, 350, 359.99f);
+    }
+
+    [Fact]
     public void FollowTexFollowsADragStartedOnIt()
     {
         var run = Run();

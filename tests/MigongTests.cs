@@ -52,6 +52,10 @@ public class MigongTests
         Assert.Equal(2 / 30f, Z, 3);
         run.Run("frames 15");
         Assert.Equal(2 / 30f + 15 * 4 / 30f, Z, 3);
+        // turned, with the detector turned too, the still finger still moves the player along its facing
+        run.Run("release", "rotate Camera 0 90 0", "rotate FingerGestures 0 90 0", "frames 1", "move Player 0 0 0", "touch 640 360", "frames 16");
+        Assert.Equal(0, Z, 3);
+        Assert.Equal(16 * 2 / 30f + 15 * 2 / 30f, Host.Find("Player").transform.position.x, 3);
     }
 
     [Fact]

@@ -22,6 +22,8 @@ public class SmartCarTests
     {
         var run = Start();
         Assert.Equal(new[] { false, false, false, true }, Enumerable.Range(0, 4).Select(i => Active(Car + "CarWheel/W" + i)));
+        Assert.DoesNotContain(true, Enumerable.Range(0, 4).Select(i => Active(Car + "CarTopAccessories/TA" + i)));
+        Assert.DoesNotContain(true, Enumerable.Range(0, 3).Select(i => Active(Car + "CarWings/WL" + i)));
         run.Run("click " + UI + "FirstScrollView/ButtenContShow", "wait 0.3");
         Assert.Equal(176, X(UI + "FirstScrollView"), 3);
         Assert.False(Active(UI + "FirstScrollView/ButtenContShow"));
@@ -92,6 +94,17 @@ public class SmartCarTests
         run.Run("click " + UI + "SeventhScrollView/PlanLeftScrollView/PF2");
         Assert.True(Active(Car + "CarWheel/W0") && !Active(Car + "CarWheel/W3") && Active(Car + "CarWings/WL1"));
         Assert.Equal(new[] { "Color7 (Instance)", "PJ2 (Instance)" }, new[] { Mat(Car + "CarBody/B4"), Mat(Car + "CarWings/WL1") });
+    }
+
+    [Fact]
+    public void RefreshWithoutATargetStillResetsTheMenus()
+    {
+        var run = Start();
+        run.Run("click " + UI + "FirstScrollView/ButtenContShow", "wait 0.3");
+        ThreeDManager.Self.targetGo = null;
+        run.Run("send FindSceneManager OnRefreshBtnClick", "wait 0.3");
+        Assert.Equal(0, X(UI + "FirstScrollView"), 3);
+        Assert.True(Active(UI + "FirstScrollView/ButtenContShow"));
     }
 
     [Fact]
