@@ -261,7 +261,7 @@ public class ThreeDManager : MonoBehaviour
 
     public void ShowCarWhell()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 4; i++)
         {
             Dic_ShowCarWhell[i].obj.SetActive(true);
         }
@@ -291,7 +291,7 @@ public class ThreeDManager : MonoBehaviour
 
     public void ShowCarWings()
     {
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < 3; i++)
         {
             Dic_ShowCarWings[i].obj.SetActive(true);
         }
