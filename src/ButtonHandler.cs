@@ -239,7 +239,7 @@ public class ButtonHandler : MonoBehaviour
         ScanSceneManager.Instance.OnStopMovie("8");
     }
 
-    IEnumerator SaveImage(System.Action cb = null)
+    IEnumerator SaveImage(Action cb = null)
     {
 
         yield return new WaitForEndOfFrame();

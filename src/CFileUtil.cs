@@ -116,10 +116,6 @@ public class CFileUtil
             {
                 File.Delete(path);
             }
-            if (File.Exists(path))
-            {
-                File.Delete(path);
-            }
             Debug.LogError(message);
             return false;
         }
@@ -169,12 +165,12 @@ public class CFileUtil
 
     private static byte[] Decrypt(string pToDecrypt)
     {
-        byte[] inputByteArray = System.Convert.FromBase64String(pToDecrypt);
+        byte[] inputByteArray = Convert.FromBase64String(pToDecrypt);
         using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
         {
             des.Key = ASCIIEncoding.ASCII.GetBytes(key);
             des.IV = ASCIIEncoding.ASCII.GetBytes(key);
-            System.IO.MemoryStream ms = new System.IO.MemoryStream();
+            MemoryStream ms = new MemoryStream();
 
             using (CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(), CryptoStreamMode.Write))
             {
@@ -184,7 +180,7 @@ public class CFileUtil
             }
             byte[] temp = ms.ToArray();
             byte[] ret = new byte[temp.Length];
-            System.Array.Copy(temp, ret, temp.Length);
+            Array.Copy(temp, ret, temp.Length);
             ms.Close();
             return ret;
         }
@@ -196,7 +192,7 @@ public class CFileUtil
         { 
             des.Key = ASCIIEncoding.ASCII.GetBytes(key);
             des.IV = ASCIIEncoding.ASCII.GetBytes(key);
-            System.IO.MemoryStream ms = new System.IO.MemoryStream();
+            MemoryStream ms = new MemoryStream();
 
             using (CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(), CryptoStreamMode.Write))
             {
@@ -216,7 +212,7 @@ public class CFileUtil
         ZipOutputStream zipStream = new ZipOutputStream(memoryStream);
         zipStream.SetLevel(9);
         ZipEntry entry = new ZipEntry("main.bytes");
-        entry.DateTime = new System.DateTime(0);
+        entry.DateTime = new DateTime(0);
         zipStream.PutNextEntry(entry);
         zipStream.Write(bytes, 0, bytes.Length);
         zipStream.Finish();
@@ -291,7 +287,7 @@ public class CFileUtil
 
                 ZipEntry entry = new ZipEntry(tempfile);
 
-                entry.DateTime = System.DateTime.Now;
+                entry.DateTime = DateTime.Now;
                 entry.Size = fs.Length;
                 fs.Close();
 
@@ -328,12 +324,11 @@ public class CFileUtil
             while ((theEntry = s.GetNextEntry()) != null)
             {
 
-                string pathToZip = string.Empty;
-                pathToZip = theEntry.Name;
+                string entryName = theEntry.Name;
 
 
 
-                string fileName = Path.GetFileName(pathToZip);
+                string fileName = Path.GetFileName(entryName);
 
                 Directory.CreateDirectory(strDirectory); //生成解压目录  
                 if (fileName != String.Empty)

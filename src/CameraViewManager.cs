@@ -112,8 +112,8 @@ public class CameraViewManager : MonoBehaviour
         // ReadPixels must wait until the frame has finished rendering, so the capture includes
         // everything drawn that frame.
         yield return new WaitForEndOfFrame();
-        Texture2D texture = new Texture2D((int)Screen.width, (int)Screen.height, TextureFormat.RGB24, false);
-        texture.ReadPixels(new Rect(0, 0, (int)Screen.width, (int)Screen.height), 0, 0, false);
+        Texture2D texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+        texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
         texture.Apply();
         byte[] byt = texture.EncodeToPNG();
         Destroy(texture);

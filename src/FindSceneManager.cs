@@ -107,8 +107,8 @@ public class FindSceneManager : MonoBehaviour {
         {
             //图片路径
             string filePath = Application.persistentDataPath + "/shexiang/" + imageFileName;
-            UnityEngine.AndroidJavaClass jc = new UnityEngine.AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            UnityEngine.AndroidJavaObject jo = jc.GetStatic<UnityEngine.AndroidJavaObject>("currentActivity");
+            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             jo.Call("showImage", filePath);
             Debug.Log("回调showImage======" + filePath);
 
@@ -121,7 +121,7 @@ public class FindSceneManager : MonoBehaviour {
     /// </summary>
     /// <param name="cb"></param>
     /// <returns></returns>
-    private IEnumerator SaveImage(System.Action cb = null)
+    private IEnumerator SaveImage(Action cb = null)
     {
         // ReadPixels has to run after the frame has finished rendering, or the captured buffer may
         // be incomplete.
@@ -129,7 +129,7 @@ public class FindSceneManager : MonoBehaviour {
 
         Texture2D t = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 
-        t.ReadPixels(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
+        t.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
         t.Apply();
 
         byte[] byt = t.EncodeToPNG();
@@ -327,8 +327,8 @@ public class FindSceneManager : MonoBehaviour {
         yield return new WaitForEndOfFrame();
 
         Debug.Log("FindSceneUIManager调用showToolView");
-        UnityEngine.AndroidJavaClass jc = new UnityEngine.AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        UnityEngine.AndroidJavaObject jo = jc.GetStatic<UnityEngine.AndroidJavaObject>("currentActivity");
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
         jo.Call("showToolView");
     }

@@ -148,7 +148,7 @@ public class LongXiaStateManage : MonoBehaviour, IRefresh,ISound
         {
             if (water.activeSelf)
             {
-                (water.GetComponent<AudioSource>() as AudioSource).enabled = true;
+                water.GetComponent<AudioSource>().enabled = true;
             }
             if (swordHitEffect.activeSelf)
             {
@@ -159,7 +159,7 @@ public class LongXiaStateManage : MonoBehaviour, IRefresh,ISound
         {
             if (water.activeSelf)
             {
-                (water.GetComponent<AudioSource>() as AudioSource).enabled = false;
+                water.GetComponent<AudioSource>().enabled = false;
             }
             if (swordHitEffect.activeSelf)
             {
@@ -376,7 +376,7 @@ public class LongXiaStateManage : MonoBehaviour, IRefresh,ISound
         isTimeCount = true;
     }
     //做射线碰撞检测
-    public void ClickTriggerObj(GameObject obj, System.Action ac = null)
+    public void ClickTriggerObj(GameObject obj, Action ac = null)
     {        
         // The hit is matched by collider name, not by reference, so any collider with that name
         // counts.
@@ -461,7 +461,7 @@ public class LongXiaStateManage : MonoBehaviour, IRefresh,ISound
             audioFather.SetActive(true);
             if (water.activeSelf)
             {
-                (water.GetComponent<AudioSource>() as AudioSource).enabled = true;
+                water.GetComponent<AudioSource>().enabled = true;
             }
             if (swordHitEffect.activeSelf)
             {
@@ -473,7 +473,7 @@ public class LongXiaStateManage : MonoBehaviour, IRefresh,ISound
             audioFather.SetActive(false);
             if (water.activeSelf)
             {
-                (water.GetComponent<AudioSource>() as AudioSource).enabled = false;
+                water.GetComponent<AudioSource>().enabled = false;
             }
             if (swordHitEffect.activeSelf)
             {

@@ -60,13 +60,13 @@ public class MsgManager
         }
 
         // Exact type match, so a subclass of LuaFunction is rejected.
-        if (handle_func.GetType() != typeof(LuaInterface.LuaFunction))
+        if (handle_func.GetType() != typeof(LuaFunction))
         {
             Debuger.LogError("[Register LuaFunction type error.] key = " + key + "  type = " + handle_func.GetType());
             return;
         }
 
-        LuaInterface.LuaFunction func = (LuaInterface.LuaFunction)handle_func;
+        LuaFunction func = (LuaFunction)handle_func;
         // Duplicates are not filtered; the same function can be listed twice.
         if (m_handle_func.ContainsKey(key))
         {
@@ -74,7 +74,7 @@ public class MsgManager
         }
         else
         {
-            List<LuaInterface.LuaFunction> new_list = new List<LuaInterface.LuaFunction>();
+            List<LuaFunction> new_list = new List<LuaFunction>();
             new_list.Add(func);
             m_handle_func.Add(key, new_list);
         }
@@ -115,11 +115,11 @@ public class MsgManager
         {
             List<LuaFunction> list = m_handle_func[key];
             // The cast throws InvalidCastException when handle_func is not a LuaFunction.
-            if (list.Contains((LuaInterface.LuaFunction)handle_func))
+            if (list.Contains((LuaFunction)handle_func))
             {
                 // List.Remove drops only the first match; a function registered twice stays listed
                 // once.
-                list.Remove((LuaInterface.LuaFunction)handle_func);
+                list.Remove((LuaFunction)handle_func);
             }
             else
             {
@@ -219,11 +219,11 @@ public class MsgManager
         if (param != null)
         {
             hashtableParam = new Hashtable();
-            foreach (System.Collections.DictionaryEntry kv in table)
+            foreach (DictionaryEntry kv in table)
             {
                 // A script table cannot hold nil, so the string "#null#" stands for a key whose
                 // value is null.
-                if (kv.Value.GetType() == typeof(System.String))
+                if (kv.Value.GetType() == typeof(string))
                 {
                     if (kv.Value.ToString() == "#null#")
                     {
@@ -253,7 +253,7 @@ public class MsgManager
     /// </summary>
     public static bool CheckParam(Hashtable table)
     {
-        foreach (System.Collections.DictionaryEntry kv in table)
+        foreach (DictionaryEntry kv in table)
         {
             string[] conf = ((string)kv.Key).Split(':');
             if (conf.Length < 2)
@@ -289,7 +289,7 @@ public class MsgManager
         return cLuaReturn;
     }
 
-    static LuaReturn CallHandleFunc(LuaInterface.LuaFunction func, object[] param)
+    static LuaReturn CallHandleFunc(LuaFunction func, object[] param)
     {
         LuaReturn cLuaReturn = new LuaReturn(false, false);
         object[] list;

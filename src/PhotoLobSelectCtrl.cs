@@ -133,11 +133,11 @@ public class PhotoLobSelectCtrl : MonoBehaviour, IRefresh, ISound
         // listener hears.
         if (isSound)
         {
-            (Camera.main.GetComponent<AudioListener>() as AudioListener).enabled = true;
+            Camera.main.GetComponent<AudioListener>().enabled = true;
         }
         else
         {
-            (Camera.main.GetComponent<AudioListener>() as AudioListener).enabled = false;
+            Camera.main.GetComponent<AudioListener>().enabled = false;
         }
     }
 }

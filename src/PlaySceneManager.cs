@@ -78,8 +78,8 @@ public class PlaySceneManager : MonoBehaviour
         yield return new WaitForEndOfFrame();
 
         Debug.Log("PlaySceneUIManager调用showToolView");
-        UnityEngine.AndroidJavaClass jc = new UnityEngine.AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        UnityEngine.AndroidJavaObject jo = jc.GetStatic<UnityEngine.AndroidJavaObject>("currentActivity");
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
         jo.Call("showToolView");
     }
@@ -167,8 +167,8 @@ public class PlaySceneManager : MonoBehaviour
 
 
             //图片路径
-            UnityEngine.AndroidJavaClass jc = new UnityEngine.AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            UnityEngine.AndroidJavaObject jo = jc.GetStatic<UnityEngine.AndroidJavaObject>("currentActivity");
+            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             jo.Call("showImage", filePath);
             Debug.Log("回调showImage======" + filePath);
         }));
@@ -186,7 +186,7 @@ public class PlaySceneManager : MonoBehaviour
 
         Texture2D t = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 
-        t.ReadPixels(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
+        t.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
         t.Apply();
 
         byte[] byt = t.EncodeToPNG();

@@ -57,7 +57,7 @@ public class ShowButtons : MonoBehaviour
     /// 获得摄像头数据
     /// </summary>
     /// <returns></returns>
-    System.Collections.IEnumerator CallCamera()
+    IEnumerator CallCamera()
     {
         // Waits for camera permission. If it is denied, no textures are made and camTexture keeps
         // its inspector value.
