@@ -314,10 +314,10 @@ public class AssetUpdateManager : MonoBehaviour {
 
         string jsonServerUrl = list[0];
 
-        WWW www_main_json = new WWW(jsonServerUrl);
-        yield return www_main_json;
+        WWW www_scene_json = new WWW(jsonServerUrl);
+        yield return www_scene_json;
         //场景json请求失败, 和资源下载失败一样回调错误
-        if (www_main_json.error != null)
+        if (www_scene_json.error != null)
         {
             if (m_error_callback != null)
             {
@@ -325,7 +325,7 @@ public class AssetUpdateManager : MonoBehaviour {
             }
             yield break;
         }
-        m_scene_json = www_main_json.text;
+        m_scene_json = www_scene_json.text;
 
         //解析服务端的json
         JSONNode jsonNode = JSON.Parse(m_scene_json);
@@ -341,7 +341,7 @@ public class AssetUpdateManager : MonoBehaviour {
             JSONClass json = node.AsObject;
 
             ASSET_BUNDLE_INFO item;
-            item = default(ASSET_BUNDLE_INFO);
+            item = new ASSET_BUNDLE_INFO();
 
             item.asset_url = (string)json["asset_url"];
             item.asset_name = (string)json["asset_name"];

@@ -37,8 +37,7 @@ public class BBUIManage : MonoBehaviour
         Dic_ShowState = new Dictionary<int, BBUIShowState>();
         for (int i = 0; i < 10; i++)
         {
-            BBUIShowState _BBUIShowState = new BBUIShowState();
-            Dic_ShowState.Add(i, _BBUIShowState);
+            Dic_ShowState.Add(i, new BBUIShowState());
         }
 
 
@@ -48,13 +47,13 @@ public class BBUIManage : MonoBehaviour
     {
         Debug.Log("已经进入showPanel");
 
-        BBUIBase BuildPanel;
-        if (panelDic.TryGetValue(_panelName, out BuildPanel))
+        BBUIBase panel;
+        if (panelDic.TryGetValue(_panelName, out panel))
         {
 
             Debug.Log("----------------------");
 
-            BuildPanel.Show();
+            panel.Show();
         }
         else
         {
@@ -66,13 +65,13 @@ public class BBUIManage : MonoBehaviour
     {
         Debug.Log("已经进入hidePanel");
 
-        BBUIBase BuildPanel;
-        if (panelDic.TryGetValue(_panelName, out BuildPanel))
+        BBUIBase panel;
+        if (panelDic.TryGetValue(_panelName, out panel))
         {
 
             Debug.Log("----------------------");
 
-            BuildPanel.Hide();
+            panel.Hide();
         }
         else
         {

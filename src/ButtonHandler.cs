@@ -94,11 +94,11 @@ public class ButtonHandler : MonoBehaviour
     {
         if (state == State.Movie)
         {
-            var fileBytes = cn.sharerec.ShareREC.ListLocalVideos();
+            var videoIds = cn.sharerec.ShareREC.ListLocalVideos();
 
-            Array.Sort(fileBytes);
+            Array.Sort(videoIds);
 
-            var path = cn.sharerec.ShareREC.GetLocalVideoPath(fileBytes[fileBytes.Length - 1]);
+            var path = cn.sharerec.ShareREC.GetLocalVideoPath(videoIds[videoIds.Length - 1]);
 
             movieFilePath = path;
 

@@ -24,7 +24,7 @@ public class CheckPoint : MonoBehaviour {
     public void OnTriggerExit(Collider other)
     {
         BBUIChoose choose = BBUIManage.Self.panelDic["Choose"].GetComponent<BBUIChoose>();
-        BBUIRun rrr = BBUIManage.Self.panelDic["Run"].GetComponent<BBUIRun>();
+        BBUIRun uiRun = BBUIManage.Self.panelDic["Run"].GetComponent<BBUIRun>();
         if (other.CompareTag("Ball"))
         {
             if(flag)
@@ -35,12 +35,12 @@ public class CheckPoint : MonoBehaviour {
                     case "Choose_btn2":
                     case "Choose_btn3":
                     default:
-                        rrr.AddScore(3);
+                        uiRun.AddScore(3);
                         break;
                     case "Choose_btn4":
                     case "Choose_btn5":
                     case "Choose_btn6":
-                        rrr.AddScore(2);
+                        uiRun.AddScore(2);
                         break;
 
 

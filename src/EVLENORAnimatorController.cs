@@ -99,14 +99,14 @@ public class EVLENORAnimatorController : MonoBehaviour
         yajia.GetComponent<UIEventListener>().onDrag = Eat1;
         yajia.SetActive(false);
 
-        GameObject obj = GameObject.Find("AudioList");
-        drinkClip = obj.transform.FindChild("drink").GetComponent<AudioSource>().clip;
-        breakClip = obj.transform.FindChild("break").GetComponent<AudioSource>().clip;
-        breathClip = obj.transform.FindChild("breath").GetComponent<AudioSource>().clip;
-        glassBreakClip = obj.transform.FindChild("glassBreak").GetComponent<AudioSource>().clip;
-        kickClip = obj.transform.FindChild("kick").GetComponent<AudioSource>().clip;
-        shootFlyClip = obj.transform.FindChild("shootFly").GetComponent<AudioSource>().clip;
-        shootStartClip = obj.transform.FindChild("shootStart").GetComponent<AudioSource>().clip;
+        GameObject audioList = GameObject.Find("AudioList");
+        drinkClip = audioList.transform.FindChild("drink").GetComponent<AudioSource>().clip;
+        breakClip = audioList.transform.FindChild("break").GetComponent<AudioSource>().clip;
+        breathClip = audioList.transform.FindChild("breath").GetComponent<AudioSource>().clip;
+        glassBreakClip = audioList.transform.FindChild("glassBreak").GetComponent<AudioSource>().clip;
+        kickClip = audioList.transform.FindChild("kick").GetComponent<AudioSource>().clip;
+        shootFlyClip = audioList.transform.FindChild("shootFly").GetComponent<AudioSource>().clip;
+        shootStartClip = audioList.transform.FindChild("shootStart").GetComponent<AudioSource>().clip;
 
         simpleTouch = GetComponent<XSimpleTouch>();
 

@@ -268,9 +268,9 @@ public class FindSceneManager : MonoBehaviour {
     public void OnStopMovie(string str_sec)
     {
         // int.Parse throws on a non-numeric string, and then the recorder is not stopped.
-        int times = int.Parse(str_sec);
-        sec = times;
-        Debug.Log("进入OnStopMovie======" + times + "秒");
+        int seconds = int.Parse(str_sec);
+        sec = seconds;
+        Debug.Log("进入OnStopMovie======" + seconds + "秒");
         // The handler is assigned before stopping so it is in place when ShareREC reports the
         // stop.
         ShareREC.OnRecorderStoppedHandler = recordFinishedHandler;

@@ -29,17 +29,16 @@ public class IdentityUtil {
             while (id == lastId) {
                 //每次调用newid都保证新id不与上次的id重复
                 byte[] buffer = Guid.NewGuid().ToByteArray();
-                int num = BitConverter.ToInt32(buffer, 0);
-                id = num.ToString();
+                id = BitConverter.ToInt32(buffer, 0).ToString();
             }
             lastId = id;
         }
         
         // int.MinValue has no positive form (Math.Abs would throw for it), so it becomes int.MaxValue.
-        int j = int.Parse(id);
-        if (j < 0) {
-            j = j == int.MinValue ? int.MaxValue : Math.Abs(j);
+        int result = int.Parse(id);
+        if (result < 0) {
+            result = result == int.MinValue ? int.MaxValue : Math.Abs(result);
         }
-        return j;
+        return result;
     }
 }

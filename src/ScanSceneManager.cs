@@ -122,27 +122,25 @@ public class ScanSceneManager : MonoBehaviour {
     /// 0 means the back camera is active and 1 the front. Each switch must stop and deinit before
     /// Init with the new direction.
     /// </summary>
-    int i = 0;
+    int curCameraIdx = 0;
     public void OnChangeCameraBtnClick() {
         Debug.Log("ARCamera");
         //关闭原有的摄像头，打开上或者下的摄像头
-        if (i == 0)
+        if (curCameraIdx == 0)
         {
-            CameraDevice.CameraDirection cc1 = CameraDevice.CameraDirection.CAMERA_FRONT;
             CameraDevice.Instance.Stop();
             CameraDevice.Instance.Deinit();
-            CameraDevice.Instance.Init(cc1);
+            CameraDevice.Instance.Init(CameraDevice.CameraDirection.CAMERA_FRONT);
             CameraDevice.Instance.Start();
-            i = 1;
+            curCameraIdx = 1;
         }
-        else if (i == 1)
+        else if (curCameraIdx == 1)
         {
-            CameraDevice.CameraDirection cc = CameraDevice.CameraDirection.CAMERA_BACK;
             CameraDevice.Instance.Stop();
             CameraDevice.Instance.Deinit();
-            CameraDevice.Instance.Init(cc);
+            CameraDevice.Instance.Init(CameraDevice.CameraDirection.CAMERA_BACK);
             CameraDevice.Instance.Start();
-            i = 0;
+            curCameraIdx = 0;
         }
         
     }

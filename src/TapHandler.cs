@@ -14,9 +14,9 @@ public class TapHandler : MonoBehaviour
         {
             // The state name is the entry with its first letter capitalised ("open" gives "Open"),
             // while the trigger uses the entry as written. An empty entry makes Substring throw.
-            string name = fsmName[idx].Substring(0,1).ToUpper() + fsmName[idx].Substring(1);
-            bool hasFinish = animator.GetCurrentAnimatorStateInfo(0).IsName(name);
-            Debug.Log(name + "=======" + fsmName[idx] +"======"+ hasFinish);  
+            string stateName = fsmName[idx].Substring(0,1).ToUpper() + fsmName[idx].Substring(1);
+            bool hasFinish = animator.GetCurrentAnimatorStateInfo(0).IsName(stateName);
+            Debug.Log(stateName + "=======" + fsmName[idx] +"======"+ hasFinish);  
             
             // It advances only when layer 0 is already in the current state, so taps during a
             // transition are ignored.

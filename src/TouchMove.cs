@@ -19,20 +19,20 @@ public class TouchMove : MonoBehaviour {
     void OnFingerStationary(FingerMotionEvent e)
     {
         //按住的时候保持移动
-        bool flag = false;
+        bool isHolding = false;
         if (e.Phase == FingerMotionPhase.Started)
         {
-            flag = true;                   //开始按下
+            isHolding = true;                   //开始按下
         }
         else if (e.Phase == FingerMotionPhase.Updated)
         {
-            flag = true;                   //一直按住
+            isHolding = true;                   //一直按住
         }
         else if (e.Phase == FingerMotionPhase.Ended)
         {
-            flag = false;                  //停止按住
+            isHolding = false;                  //停止按住
         }
-        if (flag)
+        if (isHolding)
         {
             // Translate applies Vector3.forward in the player's local space, so the player moves
             // along its own facing, as SimpleMove does for a touch.

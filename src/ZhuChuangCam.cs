@@ -21,8 +21,8 @@ public class ZhuChuangCam : MonoBehaviour
     float minDistance = 1f, maxDistance = 6f;
 
     float yawSensitivity = 45f, pitchSensitivity = 45f;
-    bool clampYawAngle = true;
-    float minYaw = -85f, maxYaw = -3f;
+    bool clampPitchAngle = true;
+    float minPitch = -85f, maxPitch = -3f;
 
     float yaw, pitch;                       // used internally to track the current state of the camera (has to be applied separately in Update())
     float distance = 10f;                   // used internally to track the current state of the camera (has to be applied separately in Update())
@@ -50,9 +50,9 @@ public class ZhuChuangCam : MonoBehaviour
     public float IdealYaw { get { return idealYaw; } set { idealYaw = value; } }
     public float Pitch { get { return pitch; } }
     /// <summary>
-    /// Pitch uses the yaw limits, -85 to -3. A starting x angle of 0 becomes -3.
+    /// Pitch is clamped to -85 to -3. A starting x angle of 0 becomes -3.
     /// </summary>
-    public float IdealPitch { get { return idealPitch; } set { idealPitch = clampYawAngle ? ClampAngle(value, minYaw, maxYaw) : value; } }
+    public float IdealPitch { get { return idealPitch; } set { idealPitch = clampPitchAngle ? ClampAngle(value, minPitch, maxPitch) : value; } }
     public Vector3 IdealPanOffset { get { return idealPanOffset; } set { idealPanOffset = value; } }
     public Vector3 PanOffset { get { return panOffset; } }
 
@@ -176,8 +176,7 @@ public class ZhuChuangCam : MonoBehaviour
         transform.rotation = Quaternion.Euler(pitch, yaw, 0);
 
         Vector3 v3 = target.position + panOffset;
-        Vector3 v3Dis = v3 - distance * transform.forward;
-        transform.position = v3Dis;
+        transform.position = v3 - distance * transform.forward;
     }
 
     private bool OnlyRotateWhenDragStartsOnObject = false;

@@ -46,10 +46,10 @@ public class knaPsankitem : UIDragDropItem
             
             // The target takes this piece's old parent and this piece takes the target's; both
             // snap to the slot centre.
-            Transform tempa = surface.transform.parent;
+            Transform surfaceParent = surface.transform.parent;
             surface.transform.parent = transform.parent;
             surface.transform.localPosition = Vector3.zero;
-            transform.parent = tempa;
+            transform.parent = surfaceParent;
             transform.localPosition = Vector3.zero;
             // Each swap subtracts 100, e.g. 250, 150, 50, -50; only the swap after count reaches
             // zero or below sets it to 0.

@@ -34,9 +34,9 @@ public class zUIManager : MonoBehaviour
         {
             _ContrastItem itm = new _ContrastItem();
             Debug.LogError("已经进入字典");
-            GameObject add = GameObject.Find("zHYUI");
+            GameObject uiRoot = GameObject.Find("zHYUI");
             // Expects PlayGame/Cell0..Cell19, each with a child l0..l19.
-            itm.init(add.transform.Find("uigroup_02/PlayGame/Cell" + i + "/l" + i).transform, i);
+            itm.init(uiRoot.transform.Find("uigroup_02/PlayGame/Cell" + i + "/l" + i), i);
             Image.Add(itm);
             Debug.LogError("字典已经进入");
             Debug.Log(Image[i].trans.name);
@@ -46,7 +46,7 @@ public class zUIManager : MonoBehaviour
         {
             _ContrastItem itm = new _ContrastItem();
 			Transform comparison = transform.Find ("zHYUI/uigroup_02/PlayGameEasy");
-            itm.init(comparison.Find("Cell" + i + "/l" + i).transform, i);
+            itm.init(comparison.Find("Cell" + i + "/l" + i), i);
             ImageEasy.Add(itm);
             Debug.LogError("字典已经进入");
             Debug.Log(ImageEasy[i].trans.name);
@@ -166,8 +166,6 @@ public class _ContrastItem
     {
         this.trans = go;
         this.obj = go.gameObject;
-        // Assigns the parameter to itself, so idx is not stored.
-        idx = idx;
         this.name = go.name;
         this.kna = go.GetComponent<knaPsankitem>();
     }
