@@ -82,7 +82,7 @@ public class ThreeDManager : MonoBehaviour
 
         // Each bound must match the children named under its parent; a missing name gives a null
         // Transform and init throws.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < carPartName.Length; i++)
         {
             _ShowSmartItem item = new _ShowSmartItem();
             item.init(transform.Find("smart/CarBody/" + carPartName[i]), i);
